@@ -70,6 +70,23 @@ public class BLECodes : MonoBehaviour {
 		Motor2 = 0x10,
 		AudioPlayList = 0x20
 	};
+
+	/// <summary>
+	/// Stop flags for several sequence players at once.
+	/// </summary>
+	public static class SEQUENCING_PLAYER_ID_FLAGS
+	{
+		public const byte MOTOR_AND_MOTOR2 = (byte)(StopSequenceFlags.MotorSequence | StopSequenceFlags.Motor2);
+	}
+
+	/// <summary>
+	/// High-level sequences that the code-breaking game plays, under its own names.
+	/// </summary>
+	public static class MovementSequence
+	{
+		public const ushort HappyDance_Compete = (ushort)HLSequence.eHL_Excited_To_Dance_1;
+		public const ushort Skynet_Reveal_Intro = (ushort)HLSequence.eHL_Is_That_You_1;
+	}
 	
 	public enum SequenceType
 	{

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Analytics_Contants;
 
 /// <summary>
 /// Singleton that owns the single BLE link to the toy; it survives scene loads (DontDestroyOnLoad)

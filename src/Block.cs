@@ -1,5 +1,11 @@
 using UnityEngine;
 
+/// <summary>
+/// The first nine values index arrays of 9, one slot per block type, and the names build prefab
+/// names ("Programming/" + type + "Block").
+/// </summary>
+public enum BlockType { Movement, Delay, Loop, Sound, Dance, Light, When, Unlockable, UnlockableChar, SavedProgram }
+
 [System.Serializable]
 public class Block {
 

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using TMPro;
-using CodeT2E;
 
 /// <summary>
 /// Popup offering the minigame whose prize is the block unlocked by the current mission.

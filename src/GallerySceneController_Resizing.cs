@@ -2,6 +2,8 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
 
+public enum CharResizeEvent { EXPAND, SHRINK }
+
 
 /// <summary>
 /// Variant of the gallery where the tapped image grows in place and shrinks back, with all buttons

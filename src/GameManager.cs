@@ -24,11 +24,14 @@ public enum BlockID
   UnlockDataProbe, UnlockAlarm, UnlockScanner, UnlockProcessorMeltdown, UnlockEscape, UnlockSystemOverload, UnlockCelebratoryDance,
   UnlockCharLuke, UnlockCharPrincessLeia, UnlockCharFinn, UnlockCharC3PO, UnlockCharHanSolo, UnlockCharObiWan, UnlockCharJawa, UnlockCharDarthVader,
   UnlockCharBB8, UnlockCharRey, UnlockCharChewbacca, UnlockCharKylo, 
+  MISSIONAnySoundBlock,
   None = 0 };
 
 public enum MissionFailureModes
 {
-  SUCCESS_NO_ERROR_FOUND, SUCCESS_ERROR_FOUND, FAIL_TIMEOUT, FAIL_OBJECT_COLLIDE, FAIL_MEMORY_OVERFLOW, FAIL_TOY_MOVED_OFF_TABLE, FAIL_TOY_DISCONNECTED
+  SUCCESS_NO_ERROR_FOUND, SUCCESS_ERROR_FOUND, FAIL_TIMEOUT, FAIL_OBJECT_COLLIDE, FAIL_MEMORY_OVERFLOW, FAIL_TOY_MOVED_OFF_TABLE, FAIL_TOY_DISCONNECTED,
+  TOO_MANY_BLOCKS, BLOCK_MISSING_OR_MISPLACED, MISSING_INTERRUPT, INVALID_REPETITION_VALUE, INTERRUPT_NOT_TRIGGERED,
+  EXTRANEOUS_BLOCKS_USED, SAME_BLOCK_SHOULD_BE_DIFFERENT
 };
 
 public class GameManager : MonoSingleton<GameManager> {

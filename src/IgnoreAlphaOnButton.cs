@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using ExtensionMethods;
 
 
 public class IgnoreAlphaOnButton : MonoBehaviour {

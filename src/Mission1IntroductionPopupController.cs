@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using CodeT2E;
 
 /// <summary>
 /// Intro popup for the current mission. Mission 4 uses its own fixed icon layout in place of the

@@ -163,9 +163,9 @@ public class MissionCompleteWindowController : MonoBehaviour {
                 nextButton.GetComponent<RectTransform>().localPosition = new Vector3(NEXT_BTN_XPOS_WITH_REWARD, 0.0f, 0.0f);
             }
         }
-        else if (MonoSingleton<GameManager>.Instance.GetMissionLevelData(currentMission).reward != BlockID.NONE)
+        else if (MonoSingleton<GameManager>.Instance.GetMissionLevelData(currentMission).reward != Reward.None)
         {
-            BlockID iconBlockID = MonoSingleton<GameManager>.Instance.GetMissionLevelData(currentMission).reward;
+            BlockID iconBlockID = (BlockID)MonoSingleton<GameManager>.Instance.GetMissionLevelData(currentMission).reward;
 
             Block iconBlock = MonoSingleton<GameManager>.Instance.GetBlockInfo(iconBlockID);
             rewardIcon.GetComponent<Image>().sprite = Resources.Load<Sprite>("CodeBlocks/" + iconBlock.iconImageName);

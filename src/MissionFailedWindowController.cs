@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using TMPro;
-using CodeT2E;
 
 /// <summary>
 /// Mission failure window. It shows the reason for the failure, and also the block at fault unless

@@ -97,7 +97,7 @@ public class MissionsSceneController : PMSceneController
 			else
 			{
 				// No reward condition
-				if (GameManager.Instance.GetMissionLevelData(currentMission).reward == BolttReward.None)
+				if (GameManager.Instance.GetMissionLevelData(currentMission).reward == Reward.None)
 				{
 					ShowWindow(missionCompleteNoRewardWindowPrefab);
 				}

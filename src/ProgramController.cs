@@ -825,15 +825,15 @@ public class ProgramController : MonoBehaviour
 
     private void InitColSpanPerBlockType()
     {
-        this.blockTypeSpan[(int)BlockType.MovementL] = 1;
-        this.blockTypeSpan[(int)BlockType.MovementR] = 3;
-        this.blockTypeSpan[(int)BlockType.RotateHead] = 1;
-        this.blockTypeSpan[(int)BlockType.Action] = 1;
-        this.blockTypeSpan[(int)BlockType.Expression] = 3;
-        this.blockTypeSpan[(int)BlockType.UnlockCharacter] = 1;
-        this.blockTypeSpan[(int)BlockType.UnlockBehavior] = 1;
-        this.blockTypeSpan[(int)BlockType.LoopNoPause] = 3;
-        this.blockTypeSpan[(int)BlockType.LoopWaitForPause] = 3;
+        this.blockTypeSpan[(int)BlockType.Movement] = 1;
+        this.blockTypeSpan[(int)BlockType.Delay] = 3;
+        this.blockTypeSpan[(int)BlockType.Loop] = 1;
+        this.blockTypeSpan[(int)BlockType.Sound] = 1;
+        this.blockTypeSpan[(int)BlockType.Dance] = 3;
+        this.blockTypeSpan[(int)BlockType.Light] = 1;
+        this.blockTypeSpan[(int)BlockType.When] = 1;
+        this.blockTypeSpan[(int)BlockType.Unlockable] = 3;
+        this.blockTypeSpan[(int)BlockType.UnlockableChar] = 3;
     }
 
     /////////////////////////////////////////////////////////////

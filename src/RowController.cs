@@ -2,6 +2,12 @@ using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;
 
+/// <summary>
+/// Sequence players that a user program may start: HL, LED, motor, motor 1, motor 2 and the audio
+/// playlist (the stop flags of BLECodes.StopSequenceFlags).
+/// </summary>
+public enum StateFlags { USER_PROGRAM = 0x3F }
+
 public class RowController : MonoBehaviour
 { 
 	public enum RowState {Idle = 0, Init, Run, End};
