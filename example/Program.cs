@@ -1,0 +1,44 @@
+// The start of the app, headless: this program does the engine's part and no more. It builds the
+// objects of the scene being opened (the first scene holds the Loader with its GameManager
+// prefab and the persistent BLEManager), then runs frames on the virtual clock.
+using System;
+using System.Linq;
+using Headless;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public static class AppStart
+{
+    public const string FirstScene = "MainMenuScene";
+
+    /// <summary>Builds the objects the first scene holds, wired as the inspector would.</summary>
+    public static void BuildFirstScene()
+    {
+        GameObject gameManagerPrefab = EngineLoop.Prefab(() => new GameObject("GameManager", typeof(GameManager)));
+        GameObject loader = new GameObject("Loader");
+        loader.SetActive(false);
+        loader.AddComponent<Loader>().gameManager = gameManagerPrefab;
+        new GameObject("BLEManager", typeof(BLEManager));
+        loader.SetActive(true);
+    }
+
+    /// <summary>Opens the first scene and runs the first frames.</summary>
+    public static void Launch()
+    {
+        SceneManager.sceneLoaded += (scene, mode) => { if (scene.name == FirstScene) BuildFirstScene(); };
+        EngineLoop.LoadFirstScene(FirstScene);
+        EngineLoop.Run(1f);
+    }
+
+    public static void Main(string[] args)
+    {
+        Launch();
+        GameManager game = GameManager.Instance;
+        Console.WriteLine("Scene: " + Application.loadedLevelName);
+        Console.WriteLine("Language: " + LocalizationManager.Instance.currentLanguage);
+        Console.WriteLine("Missions built: " + game.missions.Count(m => m != null));
+        Console.WriteLine("Last mission completed: " + game.GetLastMissionCompleted());
+        Console.WriteLine("Analytics sessions opened: " + Prime31.Localytics.sessionsStarted);
+        Console.WriteLine("Toy connected: " + BLEManager.Instance.IsConnectedToToy());
+    }
+}
