@@ -11,7 +11,7 @@ using Xunit;
 
 public abstract class AppTest : IDisposable
 {
-    static readonly string prefsFile = Path.Combine(Path.GetTempPath(), "toyrobot-tests", "PlayerPrefs.txt");
+    static readonly string prefsFile = Path.Combine(AppContext.BaseDirectory, "TestPlayerPrefs.txt");
 
     protected AppTest()
     {
