@@ -50,7 +50,7 @@ namespace Headless
             if (!launched)
             {
                 launched = true;
-                foreach (MonoBehaviour b in Live()) Send(b, "OnApplicationFocus", true);
+                Broadcast("OnApplicationFocus", true);
             }
             foreach (MonoBehaviour b in Live())
             {
