@@ -98,6 +98,7 @@ namespace Headless
             launched = false;
             Time.Reset();
             Application.Reset();
+            Screen.Reset();
             SceneManager.Reset();
         }
 

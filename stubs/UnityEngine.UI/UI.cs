@@ -23,7 +23,7 @@ namespace UnityEngine.UI
 
     public class MaskableGraphic : Graphic { }
 
-    public class Image : MaskableGraphic
+    public class Image : MaskableGraphic, ICanvasRaycastFilter
     {
         public enum Type { Simple, Sliced, Tiled, Filled }
         public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
@@ -38,6 +38,18 @@ namespace UnityEngine.UI
         public float eventAlphaThreshold { get; set; }
         public float alphaHitTestMinimumThreshold { get; set; }
         public void SetNativeSize() { }
+
+        /// <summary>A tap lands where the sprite's pixel under it has at least eventAlphaThreshold alpha.</summary>
+        public bool IsRaycastLocationValid(Vector2 screenPoint, Camera eventCamera)
+        {
+            Texture2D t = overrideSprite != null ? overrideSprite.texture : null;
+            if (eventAlphaThreshold <= 0f || t == null || t.width == 0) return true;
+            Vector3[] c = new Vector3[4];
+            rectTransform.GetWorldCorners(c);
+            int x = Mathf.Clamp((int)((screenPoint.x - c[0].x) / (c[2].x - c[0].x) * t.width), 0, t.width - 1);
+            int y = Mathf.Clamp((int)((screenPoint.y - c[0].y) / (c[2].y - c[0].y) * t.height), 0, t.height - 1);
+            return t.GetPixel(x, y).a >= eventAlphaThreshold;
+        }
     }
 
     public class RawImage : MaskableGraphic

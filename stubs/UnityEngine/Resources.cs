@@ -79,7 +79,14 @@ namespace UnityEngine
         public int height { get; set; }
     }
 
-    public class Texture2D : Texture { }
+    public class Texture2D : Texture
+    {
+        Color[] pixels = new Color[0];
+        public Texture2D() { }
+        public Texture2D(int width, int height) { this.width = width; this.height = height; pixels = new Color[width * height]; }
+        public void SetPixel(int x, int y, Color color) { pixels[y * width + x] = color; }
+        public Color GetPixel(int x, int y) { return pixels[y * width + x]; }
+    }
 
     public class Sprite : Object
     {

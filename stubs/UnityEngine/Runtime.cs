@@ -74,6 +74,8 @@ namespace UnityEngine
         public static int height { get; set; } = 1536;
         public static float dpi { get; set; } = 264f;
         public static int sleepTimeout { get; set; }
+
+        internal static void Reset() { width = 2048; height = 1536; dpi = 264f; }
     }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
