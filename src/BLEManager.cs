@@ -122,6 +122,7 @@ public class BLEManager : MonoSingleton<BLEManager>
     public override void OnCreate () {
         if (created) return;
         DontDestroyOnLoad(this);
+        OKStartingBLECallback += StartScanningForToy;
         created = true;
     }
     
