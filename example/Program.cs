@@ -2,6 +2,7 @@
 // objects of the scene being opened (the first scene holds the Loader with its GameManager
 // prefab and the persistent BLEManager), then runs frames on the virtual clock.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Headless;
 using UnityEngine;
@@ -32,6 +33,7 @@ public static class AppStart
 
     public static void Main(string[] args)
     {
+        BluetoothLEHardwareInterface.verbose = true;
         Launch();
         GameManager game = GameManager.Instance;
         Console.WriteLine("Scene: " + Application.loadedLevelName);
@@ -40,5 +42,14 @@ public static class AppStart
         Console.WriteLine("Last mission completed: " + game.GetLastMissionCompleted());
         Console.WriteLine("Analytics sessions opened: " + Prime31.Localytics.sessionsStarted);
         Console.WriteLine("Toy connected: " + BLEManager.Instance.IsConnectedToToy());
+        BluetoothLEHardwareInterface.verbose = false;
+        int seen = BluetoothLEHardwareInterface.Written().Count;
+        while (Time.time < 7f)
+        {
+            EngineLoop.Step();
+            List<byte[]> written = BluetoothLEHardwareInterface.Written();
+            for (; seen < written.Count; seen++)
+                Console.WriteLine("t=" + Time.time.ToString("0.00") + "s toy received: " + BitConverter.ToString(written[seen]).Replace('-', ' '));
+        }
     }
 }
