@@ -65,4 +65,19 @@ public abstract class AppTest : IDisposable
     }
 
     protected static void Run(float seconds) { EngineLoop.Run(seconds); }
+
+    /// <summary>What the toy received since the last call, one write each as hex ("50 8D"); keepalives left out unless asked.</summary>
+    protected static System.Collections.Generic.List<string> ToyReceived(bool keepalives = false)
+    {
+        var received = BluetoothLEHardwareInterface.Written().ConvertAll(w => BitConverter.ToString(w).Replace('-', ' '));
+        BluetoothLEHardwareInterface.writes.Clear();
+        return keepalives ? received : received.FindAll(w => w != "50 8D");
+    }
+
+    /// <summary>The toy sends a packet; the frame that delivers it is run.</summary>
+    protected static void ToySends(params byte[] packet)
+    {
+        BluetoothLEHardwareInterface.Notify(packet);
+        EngineLoop.Step();
+    }
 }
