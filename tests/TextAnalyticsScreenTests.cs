@@ -56,7 +56,7 @@ public class TextAnalyticsScreenTests : AppTest
             l.materialColor = Constants.MATERIAL_COLOR.WHITE;
         });
         EngineLoop.Step();
-        Assert.Equal("<b>おもちゃに送る</b>", Tmp(bold).text);
+        Assert.Equal("<b>おもちゃに送信</b>", Tmp(bold).text);
         Assert.Equal("NotoSansCJK-Regular SDF GLOW", Tmp(bold).font.name);
         Assert.Equal("NotoSansCJK-Regular SDF GLOW BOLD", Tmp(bold).fontMaterial.name);
         Assert.Equal(70f, Tmp(bold).fontSizeMax);
