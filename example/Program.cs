@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Headless;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
 public static class AppStart
 {
@@ -26,8 +25,8 @@ public static class AppStart
     /// <summary>Opens the first scene and runs the first frames.</summary>
     public static void Launch()
     {
-        SceneManager.sceneLoaded += (scene, mode) => { if (scene.name == FirstScene) BuildFirstScene(); };
         EngineLoop.LoadFirstScene(FirstScene);
+        BuildFirstScene();
         EngineLoop.Run(1f);
     }
 
