@@ -80,12 +80,13 @@ public class BLECodes : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// High-level sequences that the code-breaking game plays, under its own names.
+	/// High-level sequences that the code-breaking game plays, under its own names: the win dance
+	/// and the arm reaching into the dial (the unlock blocks' celebratory dance and data probe).
 	/// </summary>
 	public static class MovementSequence
 	{
-		public const ushort HappyDance_Compete = (ushort)HLSequence.eHL_Excited_To_Dance_1;
-		public const ushort Skynet_Reveal_Intro = (ushort)HLSequence.eHL_Is_That_You_1;
+		public const ushort HappyDance_Compete = (ushort)HLSequence.eHL_App_Blk_Celebrate;
+		public const ushort Skynet_Reveal_Intro = (ushort)HLSequence.eHL_App_Blk_Interface;
 	}
 	
 	public enum SequenceType
