@@ -688,6 +688,7 @@ public class ProgramController : MonoBehaviour
         }
 
         newRow.transform.SetParent(interruptBreak.transform.parent, false);
+        newRow.transform.SetAsLastSibling();
         if (draggedObject.tag == "When")
         {
             // A dragged When block can only go below the InterruptBreak, so its drop row goes just
@@ -1009,8 +1010,8 @@ public class ProgramController : MonoBehaviour
     {
         char[] separator = new char[] { '~' };
         // Blocks inside a row are separated by '~'. Each block is written as "BlockID" or
-        // "BlockID:digit".
-        string[] blocks = rowData.Split(separator);
+        // "BlockID:digit"; an empty row ("[]") has none.
+        string[] blocks = rowData.Split(separator, System.StringSplitOptions.RemoveEmptyEntries);
         for (var j = 0; j < blocks.Length; j++)
         {
             string blockInfo = blocks[j];
