@@ -123,6 +123,7 @@ public class BLEManager : MonoSingleton<BLEManager>
         if (created) return;
         DontDestroyOnLoad(this);
         created = true;
+        OKStartingBLECallback += StartScanningForToy;
     }
     
     public bool IsConnectedToToy() {
