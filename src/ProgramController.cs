@@ -688,7 +688,6 @@ public class ProgramController : MonoBehaviour
         }
 
         newRow.transform.SetParent(interruptBreak.transform.parent, false);
-        newRow.transform.SetAsLastSibling();
         if (draggedObject.tag == "When")
         {
             // A dragged When block can only go below the InterruptBreak, so its drop row goes just

@@ -673,7 +673,6 @@ public class RowUI : MonoBehaviour, IDropHandler, IPointerEnterHandler, IPointer
 		newRow = programController.newRow;
 		// The placeholder is always returned to the spot just before the interrupt divider.
 		newRow.transform.SetParent(interruptBreak.transform.parent, false);
-		newRow.transform.SetAsLastSibling();
 		newRow.transform.SetSiblingIndex(interruptBreak.transform.GetSiblingIndex());
 	}
 

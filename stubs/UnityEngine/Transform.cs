@@ -45,7 +45,8 @@ namespace UnityEngine
 
         public void SetParent(Transform newParent, bool worldPositionStays)
         {
-            if (newParent == parentTransform) return;
+            // As in Unity, re-parenting to the same parent moves the object to the end of its siblings.
+            if (newParent == parentTransform) { SetAsLastSibling(); return; }
             Vector3 world = position;
             bool wasActive = owner.activeInHierarchy;
             if (parentTransform != null) parentTransform.children.Remove(this);
