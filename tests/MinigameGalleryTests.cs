@@ -15,7 +15,6 @@ public class MinigameGalleryTests : AppTest
     public void CodeBreakingScoresEachDigitCountsTriesAndAWinUnlocksItsCharacter()
     {
         GameManager manager = Launch();
-        ConnectToy();
         manager.SetCurrentMission(15);
         CodeBreakingDialPointer pointer;
         CodeBreakingSceneController game = BuildCodeBreaking(out pointer);
@@ -147,7 +146,6 @@ public class MinigameGalleryTests : AppTest
     public void GalleryCharacterPlaysItsResponseOnTheToyThenTheGridReturns()
     {
         GameManager manager = Launch();
-        ConnectToy();
         AudioClip finnClip = new AudioClip { length = 1.5f };
         GallerySceneController gallery = Build<GallerySceneController>("GallerySceneController", c =>
         {
@@ -183,7 +181,6 @@ public class MinigameGalleryTests : AppTest
     public void ResizingGalleryGrowsTheCharacterAndShrinksItBackWhenTheToyIsDone()
     {
         Launch();
-        ConnectToy();
         GallerySceneController_Resizing gallery = Build<GallerySceneController_Resizing>("GallerySceneController", c =>
         {
             c.title = Node("Title", null);
@@ -228,15 +225,6 @@ public class MinigameGalleryTests : AppTest
     }
 
     /// <summary>Connects the toy through the stand-in: the BLE start, then the scan if nothing has started it.</summary>
-    static void ConnectToy()
-    {
-        BLEManager.Instance.StartBLE();
-        Run(0.5f);
-        if (!BLEManager.Instance.IsConnectedToToy()) BLEManager.Instance.StartScanningForToy();
-        Run(0.5f);
-        Assert.True(BLEManager.Instance.IsConnectedToToy());
-    }
-
     static byte[] Sequence(ushort id) { return new byte[] { 23, (byte)BLECodes.SequenceType.HIGH_LEVEL, (byte)(id & 0xff), (byte)(id >> 8) }; }
 
     /// <summary>The toy received one of the responses and reports the end of the motor sequence it runs.</summary>
