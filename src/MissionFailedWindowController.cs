@@ -6,7 +6,7 @@ using TMPro;
 
 /// <summary>
 /// Mission failure window. It shows the reason for the failure, and also the block at fault unless
-/// the cause was too many blocks.
+/// the cause was too many blocks or the block at fault is the any-sound wildcard, which has no icon.
 /// </summary>
 public class MissionFailedWindowController : MonoBehaviour {
 
@@ -27,7 +27,7 @@ public class MissionFailedWindowController : MonoBehaviour {
         failureMode = MonoSingleton<GameManager>.Instance.GetCurrentMissionFailureMode();
         //set the fail string before calling show failing block because that method needs the value of failstring for the text
         SetFailString(failureMode);
-        ShowFailingBlock(failureMode != MissionFailureModes.TOO_MANY_BLOCKS);
+        ShowFailingBlock(failureMode != MissionFailureModes.TOO_MANY_BLOCKS && MonoSingleton<GameManager>.Instance.GetMissionFailingBlockID() != BlockID.MISSIONAnySoundBlock);
 	}
 
 	void Update () 

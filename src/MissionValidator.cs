@@ -776,6 +776,7 @@ public class MissionValidator {
 					if (i < interruptController.whenRows.Count && i >= interruptMissionCriteria.Length && failureMode == MissionFailureModes.SUCCESS_NO_ERROR_FOUND)
 					{
 						failureMode = MissionFailureModes.EXTRANEOUS_BLOCKS_USED;
+						interruptController.whenRows[i].GetRowBlocks();
 						failureBlock = interruptController.whenRows[i].rowBlocks[0].blockID;
 					}
 				}
