@@ -237,4 +237,200 @@ public abstract class AppTest : IDisposable
         EventSystem.current.SetSelectedGameObject(button);
         button.GetComponent<Button>().OnPointerClick(new PointerEventData(EventSystem.current));
     }
+
+    // ---- The mission scenes (the grid, and the programming scene in mission mode with the mission prefabs)
+
+    /// <summary>Opens the mission selection scene; its controller lays out the grid of mission buttons.</summary>
+    protected static MissionsSelectionSceneController OpenMissionSelection()
+    {
+        Application.LoadLevel("MissionsSelectionScene");
+        EngineLoop.Step();
+        GameObject grid = new GameObject("Grid");
+        MissionsSelectionSceneController selection = Build<MissionsSelectionSceneController>("MissionsSelectionSceneController", s =>
+        {
+            s.buttonParent = grid;
+            s.buttonPrefab = EngineLoop.Prefab(() => new GameObject("MissionButton", typeof(Image), typeof(Button), typeof(MissionPanelButton)));
+            s.navOpenSfx = s.navCloseSfx = new AudioClip();
+        });
+        Run(0.1f);
+        return selection;
+    }
+
+    /// <summary>Opens the programming scene in mission mode on a mission, as a tap on its button in the grid does.</summary>
+    protected static ProgramController OpenMission(int mission)
+    {
+        GameManager.Instance.SetCurrentMission(mission);
+        GameManager.Instance.isMissionMode = true;
+        ProgramController program = OpenProgrammingScene(WireMissionScene);
+        HologramDone();
+        return program;
+    }
+
+    /// <summary>The instructions window's hologram animation reaches its end state; the window then shows its content.</summary>
+    protected static void HologramDone()
+    {
+        GameObject holo = GameObject.Find("HoloImageDisplay");
+        if (holo != null) holo.GetComponent<Animator>().state = "HoloImageDisplayDone";
+        Run(0.2f);
+    }
+
+    /// <summary>The mission prefabs the programming scene's controller instantiates in mission mode.</summary>
+    protected static void WireMissionScene(PMSceneController scene)
+    {
+        scene.anchorController.blocksScrollview.name = "Blocks";
+        AudioClip clip = new AudioClip();
+        scene.missionInstructionControllerPrefab = EngineLoop.Prefab(() => MissionInstructionsPrefab(clip));
+        scene.missionsSceneControllerPrefab = EngineLoop.Prefab(() =>
+        {
+            MissionsSceneController missions = new GameObject("MissionsSceneController", typeof(MissionsSceneController)).GetComponent<MissionsSceneController>();
+            missions.deathStarBackButton = Child(Child(missions.gameObject, "Buttons"), "BackButton");
+            missions.deathStarBackButton.SetActive(false);
+            missions.missionCompleteWindowPrefab = CompleteWindow("MissionCompleteWindow", clip);
+            missions.missionCompleteNoRewardWindowPrefab = CompleteWindow("MissionCompleteNoRewardWindow", clip);
+            MissionCompleteFinalWindow final = new GameObject("MissionCompleteFinalWindow", typeof(MissionCompleteFinalWindow)).GetComponent<MissionCompleteFinalWindow>();
+            final.allMissionsCompletedSfx = final.navCloseSfx = clip;
+            final.deathStarImageButton = Child(final.gameObject, "PlansImageButton");
+            final.deathStarPopup = Child(final.gameObject, "PlansPopup");
+            missions.missionCompleteFinalWindowPrefab = final.gameObject;
+            MissionFailedWindowController failed = new GameObject("MissionFailedWindow", typeof(MissionFailedWindowController)).GetComponent<MissionFailedWindowController>();
+            failed.failSfx = failed.navCloseSfx = clip;
+            failed.text = Child(failed.gameObject, "Text", typeof(TextMeshProUGUI));
+            failed.failingIcon = Child(Child(failed.gameObject, "FailingBlock"), "Icon", typeof(Image));
+            missions.missionFailedWindowPrefab = failed.gameObject;
+            BonusChallengeController bonus = new GameObject("BonusChallengeWindow", typeof(BonusChallengeController)).GetComponent<BonusChallengeController>();
+            bonus.popupSfx = bonus.navCloseSfx = clip;
+            bonus.rewardIcon = Child(bonus.gameObject, "RewardIcon", typeof(Image));
+            missions.bonusChallengeWindowPrefab = bonus.gameObject;
+            Mission1IntroductionPopupController intro = new GameObject("MissionIntroductionPopup", typeof(Mission1IntroductionPopupController)).GetComponent<Mission1IntroductionPopupController>();
+            intro.okButton = Child(intro.gameObject, "OkButton", typeof(Button));
+            intro.intro = Child(intro.gameObject, "Intro", typeof(TextMeshProUGUI), typeof(LocalizeTextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
+            intro.intro.font = new TextMeshProFont();
+            intro.iconsT = Child(intro.gameObject, "Icons").transform;
+            intro.iconsT_Mission4_SpecialCase = Child(intro.gameObject, "IconsMission4").transform;
+            intro.iconsT_Mission4_SpecialCase.gameObject.SetActive(false);
+            intro.introIconPrefab = IntroIcon();
+            missions.mission1IntroductionPopupPrefab = intro.gameObject;
+            return missions.gameObject;
+        });
+        scene.missionsExitPopupPrefab = EngineLoop.Prefab(() =>
+        {
+            MissionExitWindowController exit = new GameObject("MissionExitPopup", typeof(MissionExitWindowController)).GetComponent<MissionExitWindowController>();
+            exit.okButton = Child(exit.gameObject, "OkButton", typeof(Button));
+            exit.cancelButton = Child(exit.gameObject, "CancelButton", typeof(Button));
+            exit.buttonPress = clip;
+            return exit.gameObject;
+        });
+    }
+
+    static GameObject CompleteWindow(string name, AudioClip clip)
+    {
+        MissionCompleteWindowController window = new GameObject(name, typeof(MissionCompleteWindowController)).GetComponent<MissionCompleteWindowController>();
+        window.successSfx = window.navCloseSfx = clip;
+        window.deathStarImageButton = Child(window.gameObject, "PlansImageButton");
+        window.deathStarText = Child(window.gameObject, "PlansText", typeof(TextMeshProUGUI));
+        window.rewardImages = Child(window.gameObject, "RewardImages");
+        window.rewardIcon = Child(window.rewardImages, "RewardIcon", typeof(Image));
+        window.deathStarPopup = Child(window.gameObject, "PlansPopup");
+        foreach (GameObject hidden in new[] { window.deathStarImageButton, window.deathStarText, window.rewardImages, window.deathStarPopup }) hidden.SetActive(false);
+        window.replayButton = Child(window.gameObject, "ReplayButton", typeof(Button));
+        window.menuButton = Child(window.gameObject, "MenuButton", typeof(Button));
+        window.plansButton = Child(window.gameObject, "PlansButton", typeof(Button));
+        window.nextButton = Child(window.gameObject, "NextButton", typeof(Button));
+        return window.gameObject;
+    }
+
+    static GameObject IntroIcon()
+    {
+        GameObject icon = new GameObject("IntroIcon");
+        Child(Child(icon, "Block", typeof(Image)), "VariableSelector").SetActive(false);
+        return icon;
+    }
+
+    /// <summary>The instructions overlay: the hologram window with its hint-row prefabs, and the finger-hint tutorials.</summary>
+    static GameObject MissionInstructionsPrefab(AudioClip clip)
+    {
+        MissionsInstructionsController hints = new GameObject("MissionInstructions", typeof(MissionsInstructionsController)).GetComponent<MissionsInstructionsController>();
+        hints.popupSfx = clip;
+        GameObject root = hints.gameObject;
+        GameObject w = Child(root, "MissionInstructionsWindow");
+        w.SetActive(false);
+        MissionsInstructionsWindowController window = w.AddComponent<MissionsInstructionsWindowController>();
+        hints.missionInstructions = w;
+        window.navCloseSfx = clip;
+        window.missionsInstructionsController = root;
+        window.holoImageDisplay = Child(w, "HoloImageDisplay", typeof(Image), typeof(Animator));
+        window.holoImageDisplayWidescreen = Child(w, "HoloImageDisplayWidescreen", typeof(Image), typeof(Animator));
+        window.background = Child(w, "Background", typeof(Image));
+        window.fadeOverlay = Child(w, "FadeOverlay");
+        window.missionTitle = Child(w, "Title", typeof(TextMeshProUGUI));
+        window.instructionsTitle = Child(w, "InstructionsTitle");
+        window.missionIcon = Child(w, "MissionIcon");
+        window.missionIcon_Mission4_SpecialCase = Child(w, "MissionIconMission4");
+        window.instructions_VerticalLayout = Child(w, "VerticalLayout");
+        window.animationScrollView = Child(window.instructions_VerticalLayout, "ScrollView");
+        window.animationScrollViewContent = Child(window.animationScrollView, "ScrollContent");
+        window.animationScrollViewContentFade = Child(window.animationScrollView, "Fade", typeof(Image));
+        window.introParent = Child(window.animationScrollViewContent, "Intro");
+        window.missionSummary = Child(window.introParent, "Summary", typeof(TextMeshProUGUI), typeof(LocalizeTextMeshProUGUI));
+        window.missionSummary.GetComponent<TextMeshProUGUI>().font = new TextMeshProFont();
+        window.missionSummary.SetActive(false);
+        window.instructionsParent = Child(window.animationScrollViewContent, "Instructions");
+        window.instructionsParent.SetActive(false);
+        window.instructionsText = Child(window.instructionsParent, "Text", typeof(TextMeshProUGUI));
+        window.toggleButton = Child(w, "ToggleButton", typeof(Button), typeof(ToggleInstrIntroButtonController));
+        Child(window.toggleButton, "Text", typeof(TextMeshProUGUI));
+        window.introIconPrefab = IntroIcon();
+        window.hintIconsRowPrefab = new GameObject("HintRow");
+        window.instructionsIconPrefab = new GameObject("HintIcon", typeof(Image));
+        Child(window.instructionsIconPrefab, "Block", typeof(Image));
+        Child(window.instructionsIconPrefab, "Count", typeof(TextMeshProUGUI)).SetActive(false);
+        GameObject row = window.singleInstructionPrefab = new GameObject("SingleInstruction");
+        Child(row, "Bullet");
+        GameObject group = Child(Child(Child(row, "Blocks"), "Rows", typeof(Image), typeof(VerticalLayoutGroup)), "GroupBlock");
+        Child(Child(group, "Block", typeof(Image)), "Count", typeof(TextMeshProUGUI));
+        group.SetActive(false);
+        Child(Child(row, "Caption"), "Text", typeof(TextMeshProUGUI));
+        Child(row, "Frame");
+
+        hints.tutorial1 = Tutorial(root, "Tutorial1", typeof(MissionsTutorial1), typeof(MissionsTutorial1FingerAnimation));
+        hints.tutorial1b = Tutorial(root, "Tutorial1b", typeof(MissionsTutorial1), typeof(MissionsTutorial1bFingerAnimation));
+        hints.tutorial1c = Tutorial(root, "Tutorial1c", typeof(MissionsTutorial1), typeof(MissionsTutorial1cFingerAnimation));
+        hints.tutorial2 = Tutorial(root, "Tutorial2", typeof(MissionsTutorial2), typeof(MissionsTutorial2FingerAnimation));
+        hints.tutorial3 = Tutorial(root, "Tutorial3", typeof(MissionsTutorial3), typeof(MissionsTutorial3FingerAnimation));
+        return root;
+    }
+
+    /// <summary>A finger-hint tutorial (inactive): its finger animation with the finger, target and dragged icon it shows.</summary>
+    static GameObject Tutorial(GameObject parent, string name, Type tutorial, Type finger)
+    {
+        GameObject t = Child(parent, name);
+        t.SetActive(false);
+        GameObject hint = new GameObject("FingerHint");
+        hint.SetActive(false);
+        hint.transform.SetParent(t.transform, false);
+        Component animation = hint.AddComponent(finger);
+        foreach (string field in new[] { "fingerImage", "endingObject", "draggingIcon", "missionsInstructionsController" })
+            if (finger.GetField(field) != null) finger.GetField(field).SetValue(animation, field == "missionsInstructionsController" ? parent : Child(hint, field, typeof(Image)));
+        tutorial.GetField("fingerHint").SetValue(t.AddComponent(tutorial), hint);
+        return t;
+    }
+
+    /// <summary>Runs the workspace's program in preview as the Preview button does; once the main rows are done a When
+    /// row is tapped, as its event would fire. Returns the result window the mission scene opens, once it has started.</summary>
+    protected static GameObject RunMissionInPreview(ProgramController program, bool tapWhenRow = true)
+    {
+        Transform content = program.transform.Find("Scrollview/Content");
+        RowController last = content.Cast<Transform>().Where(r => r.name == "Row" && r.tag != "When").Select(r => r.GetComponent<RowController>()).LastOrDefault();
+        Transform canvas = GameObject.Find("Canvas").transform;
+        GameObject.Find("PMSceneController").GetComponent<PMSceneController>().OnPreviewButtonPressed();
+        for (int i = 0; i < 6000; i++)
+        {
+            EngineLoop.Step();
+            Transform window = canvas.Cast<Transform>().FirstOrDefault(t => t.name.EndsWith("Window(Clone)"));
+            if (window != null) { EngineLoop.Step(); return window.gameObject; }
+            Button when = content.Cast<Transform>().Where(r => r.tag == "When").Select(r => r.GetComponent<Button>()).FirstOrDefault(b => b != null);
+            if (tapWhenRow && when != null && (last == null || last.RowCompleted())) SelectAndClick(when.gameObject);
+        }
+        return null;
+    }
 }

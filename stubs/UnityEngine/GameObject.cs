@@ -148,7 +148,8 @@ namespace UnityEngine
             {
                 string path = name.TrimStart('/');
                 string first = path.Split('/')[0], rest = path.Substring(first.Length).TrimStart('/');
-                foreach (GameObject root in EngineLoop.SceneObjects().Where(g => g.transform.parent == null && g.name == first))
+                // A leading '/' asks for a root; otherwise the path may start at any depth, roots first.
+                foreach (GameObject root in EngineLoop.SceneObjects().Where(g => (g.transform.parent == null || !name.StartsWith("/")) && g.name == first).OrderBy(g => g.transform.parent != null))
                 {
                     Transform t = rest.Length == 0 ? root.transform : root.transform.Find(rest);
                     if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;

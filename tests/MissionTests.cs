@@ -1,0 +1,159 @@
+using System.Linq;
+using Headless;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using Events = Prime31.Localytics;
+
+public class MissionTests : AppTest
+{
+    /// <summary>The program a mission's hint rows show: its main rows, then its When groups after the break. A hint of
+    /// several plain rows ("[[A],[B]]") stands for those rows one under the other.</summary>
+    static string ExpectedProgram(int mission)
+    {
+        string[] hints = GameManager.Instance.missions[mission].instructionHints;
+        var main = hints.Where(h => !h.StartsWith("[When")).Select(h => h.StartsWith("[[") ? h.Substring(1, h.Length - 2).Replace("],[", "];[") : h);
+        return string.Join(";", main.Concat(new[] { "NR", "IB" }).Concat(hints.Where(h => h.StartsWith("[When"))));
+    }
+
+    static GameObject RunExpectedProgram(int mission)
+    {
+        ProgramController program = OpenMission(mission);
+        program.LoadProgram(ExpectedProgram(mission));
+        return RunMissionInPreview(program);
+    }
+
+    static string Text(GameObject go, string path) { return go.transform.Find(path).GetComponent<TextMeshProUGUI>().text; }
+
+    static string Localized(string key) { return LocalizationManager.Instance.GetLocalizedText(key); }
+
+    [Fact]
+    public void TheGridFollowsStoredProgressAndAPickedMissionOpensInMissionMode()
+    {
+        GameManager game = Launch();
+        game.SetLastMissionCompleted(7);
+        OpenMissionSelection();
+        Transform grid = GameObject.Find("Grid").transform;
+        Assert.Equal(Enumerable.Range(1, 40).Select(i => i.ToString()), grid.Cast<Transform>().Select(b => b.name));
+        string[] sprites = { "TrophyBTN", "TrophyYellowBTN", "TrophyBTN", "UnlockedBTN", "LockedBTN", "LockedYellowBTN" };
+        int[] buttons = { 4, 5, 7, 8, 9, 10 };
+        Assert.Equal(sprites.Select(s => "MissionsMenu_" + s), buttons.Select(i => grid.GetChild(i - 1).GetComponent<Image>().sprite.name));
+        Assert.Equal(new[] { true, true, true, true, false, false }, buttons.Select(i => grid.GetChild(i - 1).GetComponent<Button>().interactable));
+        Assert.Equal(Constants.YELLOW_BUTTON_PRESSED_COLOR, grid.GetChild(9).GetComponent<Button>().colors.pressedColor);
+
+        grid.GetChild(7).GetComponent<MissionPanelButton>().OnClick();
+        Run(0.1f);
+        Assert.Equal("ProgrammingScene", Application.loadedLevelName);
+        Assert.True(game.isMissionMode);
+        Assert.Equal(8, game.GetCurrentMission());
+        BuildProgrammingScene(WireMissionScene);
+        Run(0.5f);
+        Assert.NotNull(GameObject.Find("MissionsSceneController(Clone)"));
+        Assert.NotNull(Object.FindObjectOfType<Mission1IntroductionPopupController>());
+        Assert.False(GameObject.Find("PMSceneController").GetComponent<PMSceneController>().saveButton.activeSelf);
+        Assert.Equal("NR;IB", GameObject.Find("Canvas/Program").GetComponent<ProgramController>().ToString());
+        // The palette offers the blocks of missions 1 to 8 and no later ones.
+        DragMe[] palette = GameObject.Find("Canvas/MenuScrollviews/Blocks/Content").GetComponentsInChildren<DragMe>();
+        Assert.Contains(palette, d => d.draggedBlockID == BlockID.ExpMusic);
+        Assert.DoesNotContain(palette, d => d.draggedBlockID == BlockID.RotateLeft);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void IntroPopupThenTheInstructionsWindowWithOneHintRowALine()
+    {
+        Launch();
+        OpenMission(1);
+        Mission1IntroductionPopupController popup = Object.FindObjectOfType<Mission1IntroductionPopupController>();
+        Assert.Equal(Localized("MISSION_1_INTRO"), popup.intro.text);
+        Assert.StartsWith("Your first mission!", popup.intro.text);
+        Assert.Equal(new[] { "Icon_Movement_Fwd", "Icon_Movement_TurnLeft" }, popup.iconsT.Cast<Transform>().Select(i => i.GetChild(0).GetComponent<Image>().sprite.name));
+        Assert.Null(GameObject.Find("Canvas/MissionInstructions(Clone)"));
+
+        popup.OnClickOKButton();
+        HologramDone();
+        Assert.False(popup.gameObject.activeSelf);
+        MissionsInstructionsWindowController window = Object.FindObjectOfType<MissionsInstructionsWindowController>();
+        Assert.True(window.instructionsParent.activeSelf);
+        Assert.False(window.introParent.activeSelf);
+        Transform rows = window.instructionsParent.transform;
+        Assert.Equal(new[] { "Move forward.", "Then turn left." }, new[] { 0, 1 }.Select(i => Text(rows.Find("Instruction" + i).gameObject, "Caption/Text")));
+        Transform icon = rows.Find("Instruction0/Blocks/Rows/row0/icon0");
+        Assert.Equal("Icon_Movement_Fwd", icon.GetChild(0).GetComponent<Image>().sprite.name);
+        Assert.Equal("1", icon.GetChild(1).GetComponent<TextMeshProUGUI>().text);
+
+        window.OnClickToggleInstructions();
+        Assert.True(window.introParent.activeSelf);
+        Assert.Equal(Localized("MISSION_1_INTRO"), window.missionSummary.GetComponent<TextMeshProUGUI>().text);
+        Assert.Equal("Instructions", window.toggleButton.GetComponentInChildren<TextMeshProUGUI>().text);
+        window.OnClickToggleInstructions();
+        Assert.True(window.instructionsParent.activeSelf);
+        Assert.Equal("More...", window.toggleButton.GetComponentInChildren<TextMeshProUGUI>().text);
+
+        // Mission 29 has no intro: no popup, no toggle; a Loop hint, two When hints and a text-only line for the block limit.
+        OpenMission(29);
+        Assert.Null(Object.FindObjectOfType<Mission1IntroductionPopupController>());
+        window = Object.FindObjectOfType<MissionsInstructionsWindowController>();
+        Assert.False(window.toggleButton.activeSelf);
+        rows = window.instructionsParent.transform;
+        Assert.Equal(4, rows.Cast<Transform>().Count(r => r.name.StartsWith("Instruction")));
+        Transform loop = rows.Find("Instruction0/Blocks/Rows");
+        Assert.Equal("3", loop.Find("LoopBlock").GetComponentInChildren<TextMeshProUGUI>().text);
+        Assert.Equal(new[] { "Icon_Movement_Fwd", "Icon_Movement_TurnLeft", "Icon_Movement_Fwd", "Icon_Movement_TurnRight" },
+            new[] { 0, 1, 2, 3 }.Select(i => loop.Find("row" + i + "/icon0").GetChild(0).GetComponent<Image>().sprite.name));
+        Assert.Equal("Icon_When_ObjDetected", rows.Find("Instruction1/Blocks/Rows/WhenBlock/Block").GetComponent<Image>().sprite.name);
+        Assert.Equal(2, rows.Find("Instruction2/Blocks/Rows/row0").childCount);
+        GameObject limit = rows.Find("Instruction3").gameObject;
+        Assert.Equal("Use no more than 11 blocks.", Text(limit, "Caption/Text"));
+        Assert.False(limit.transform.Find("Bullet").gameObject.activeSelf);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void EachMissionsOwnProgramPassesAndOpensItsWindow()
+    {
+        GameManager game = Launch();
+        for (int mission = 1; mission <= Constants.NUM_MISSIONS; mission++)
+        {
+            GameObject window = RunExpectedProgram(mission);
+            string expected = mission == 40 ? "MissionCompleteFinalWindow" : game.missions[mission].reward == Reward.None ? "MissionCompleteNoRewardWindow" : "MissionCompleteWindow";
+            Assert.True(game.GetIsMissionSuccessful(), "mission " + mission + ": " + game.GetCurrentMissionFailureMode() + " on " + game.GetMissionFailingBlockID());
+            Assert.Equal(expected + "(Clone)", window.name);
+        }
+        Assert.Equal(40, game.GetLastMissionCompleted());
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Theory]
+    [InlineData(6, "[MoveForward:2~ExpLightFlash:4];[TurnRight:1];[TurnRight:1]", MissionFailureModes.TOO_MANY_BLOCKS, BlockID.MoveForward, 4)]
+    [InlineData(1, "[MoveForward:1];[TurnRight:1]", MissionFailureModes.BLOCK_MISSING_OR_MISPLACED, BlockID.TurnLeft, 1)]
+    [InlineData(18, "", MissionFailureModes.MISSING_INTERRUPT, BlockID.WhenKnobPushed, 1)]
+    [InlineData(3, "[ExpLightChange:1];[ExpLightFlash:2]", MissionFailureModes.INVALID_REPETITION_VALUE, BlockID.ExpLightFlash, 2)]
+    [InlineData(16, ";[WhenKnobPushed,[ExpHappy:1]];[WhenForceDetected,[ExpHappy:1]]", MissionFailureModes.INTERRUPT_NOT_TRIGGERED, BlockID.WhenForceDetected, 3)]
+    [InlineData(16, ";[WhenKnobPushed,[ExpHappy:1]];[WhenForceDetected,[ExpHappy:1],[ExpSad:1]]", MissionFailureModes.EXTRANEOUS_BLOCKS_USED, BlockID.ExpSad, 5)]
+    [InlineData(7, "[ExpSurprise:1];[ExpSurprise:1~ExpLightChange:1]", MissionFailureModes.SAME_BLOCK_SHOULD_BE_DIFFERENT, BlockID.ExpSurprise, 2)]
+    [InlineData(19, ";[WhenKnobSelected,[ShuffleInPlace:3~ExpLightFlash:6]]", MissionFailureModes.BLOCK_MISSING_OR_MISPLACED, BlockID.MISSIONAnySoundBlock, 1)]
+    public void AWrongProgramFailsWithItsCauseAndFailingBlock(int mission, string rows, MissionFailureModes cause, BlockID block, int text)
+    {
+        // The handler rows of mission 16 are an extra row that never ran (only the knob handler is tapped), and the
+        // wildcard of mission 19 (any sound) left out: both open the failure window.
+        GameManager game = Launch();
+        game.SetLastMissionCompleted(mission - 1);
+        ProgramController program = OpenMission(mission);
+        program.LoadProgram(rows.StartsWith(";") ? "NR;IB" + rows : rows + (rows == "" ? "" : ";") + "NR;IB");
+        GameObject window = RunMissionInPreview(program);
+
+        Assert.Equal("MissionFailedWindow(Clone)", window.name);
+        Assert.False(game.GetIsMissionSuccessful());
+        Assert.Equal(cause, game.GetCurrentMissionFailureMode());
+        Assert.Equal(block, game.GetMissionFailingBlockID());
+        Assert.Equal(mission - 1, game.GetLastMissionCompleted());
+        Assert.Equal(Localized("MISS_FAIL_COND_" + text), Text(window, "Text"));
+        bool icon = cause != MissionFailureModes.TOO_MANY_BLOCKS && block != BlockID.MISSIONAnySoundBlock;
+        Assert.Equal(icon, window.transform.Find("FailingBlock").gameObject.activeSelf);
+        if (icon) Assert.Equal(game.GetBlockInfo(block).iconImageName, window.transform.Find("FailingBlock/Icon").GetComponent<Image>().sprite.name);
+        Assert.Contains(Events.events, e => e.name == AnalyticsEvent.mission_failed && e.attributes[AnalyticsAttribute.level] == mission.ToString());
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+}
