@@ -400,17 +400,19 @@ public abstract class AppTest : IDisposable
         return root;
     }
 
-    /// <summary>A finger-hint tutorial (inactive): its finger animation with the finger, target and dragged icon it shows.</summary>
+    /// <summary>A finger-hint tutorial (inactive) away from the palette: its finger animation with the finger image and the
+    /// dragged icon it carries, and the drop target it points at.</summary>
     static GameObject Tutorial(GameObject parent, string name, Type tutorial, Type finger)
     {
         GameObject t = Child(parent, name);
         t.SetActive(false);
+        t.transform.localPosition = new Vector3(400f, 300f, 0f);
         GameObject hint = new GameObject("FingerHint");
         hint.SetActive(false);
         hint.transform.SetParent(t.transform, false);
         Component animation = hint.AddComponent(finger);
         foreach (string field in new[] { "fingerImage", "endingObject", "draggingIcon", "missionsInstructionsController" })
-            if (finger.GetField(field) != null) finger.GetField(field).SetValue(animation, field == "missionsInstructionsController" ? parent : Child(hint, field, typeof(Image)));
+            if (finger.GetField(field) != null) finger.GetField(field).SetValue(animation, field == "missionsInstructionsController" ? parent : Child(field == "endingObject" ? t : hint, field, typeof(Image)));
         tutorial.GetField("fingerHint").SetValue(t.AddComponent(tutorial), hint);
         return t;
     }

@@ -156,4 +156,137 @@ public class MissionTests : AppTest
         Assert.Contains(Events.events, e => e.name == AnalyticsEvent.mission_failed && e.attributes[AnalyticsAttribute.level] == mission.ToString());
         Assert.Empty(EngineLoop.Exceptions);
     }
+
+    [Fact]
+    public void SuccessStoresProgressUnlocksTheRewardAndNextOpensTheNextMission()
+    {
+        GameManager game = Launch();
+        MissionCompleteWindowController complete = RunExpectedProgram(9).GetComponent<MissionCompleteWindowController>();
+        Assert.Equal(9, game.GetLastMissionCompleted());
+        Assert.True(complete.rewardImages.activeSelf);
+        Assert.Equal("Icon_Unlock_DataProbe", complete.rewardIcon.GetComponent<Image>().sprite.name);
+        Assert.True(complete.plansButton.activeSelf);
+        Assert.Contains(Events.events, e => e.name == AnalyticsEvent.mission_succeeded && e.attributes[AnalyticsAttribute.level] == "9");
+        complete.OnNextButtonClicked();
+        Run(0.1f);
+        Assert.Equal("ProgrammingScene", Application.loadedLevelName);
+        Assert.Equal(10, game.GetCurrentMission());
+
+        // The next start rebuilds the unlocks from the stored progress: mission 9's blocks and reward, nothing later.
+        Restart();
+        game = Launch();
+        Assert.Equal(9, game.GetLastMissionCompleted());
+        Assert.True(game.GetBlockInfo(BlockID.RotateLeft).isAvailable);
+        Assert.True(game.GetBlockInfo(BlockID.UnlockDataProbe).isAvailable);
+        Assert.False(game.GetBlockInfo(BlockID.ShuffleForward).isAvailable);
+
+        // The last mission opens the final window.
+        game.SetLastMissionCompleted(39);
+        GameObject final = RunExpectedProgram(40);
+        Assert.Equal("MissionCompleteFinalWindow(Clone)", final.name);
+        Assert.Equal(40, game.GetLastMissionCompleted());
+        Assert.Contains(Events.events, e => e.name == AnalyticsEvent.all_missions_completed);
+        final.GetComponent<MissionCompleteFinalWindow>().OnReplayButtonClicked();
+        Run(0.1f);
+        Assert.False(final.activeSelf);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void TheBonusChallengeAfterAGroupsLastMissionIsPlayedOrSkipped()
+    {
+        GameManager game = Launch();
+        MissionCompleteWindowController complete = RunExpectedProgram(5).GetComponent<MissionCompleteWindowController>();
+        Assert.Equal("Plans acquired: part 1 of 8", complete.deathStarText.GetComponent<TextMeshProUGUI>().text);
+        complete.OnNextButtonClicked();
+        Run(0.1f);
+        BonusChallengeController bonus = Object.FindObjectOfType<BonusChallengeController>();
+        Assert.Equal("MiniGame_PopUpWindow_Char_HanSolo", bonus.rewardIcon.GetComponent<Image>().sprite.name);
+        bonus.OnSkipButtonClicked();
+        Run(0.1f);
+        Assert.Equal("ProgrammingScene", Application.loadedLevelName);
+        Assert.Equal(6, game.GetCurrentMission());
+        Assert.Contains(Events.events, e => e.name == AnalyticsEvent.minigame_skipped);
+
+        RunExpectedProgram(10).GetComponent<MissionCompleteWindowController>().OnMenuButtonClicked();
+        Run(0.1f);
+        Object.FindObjectOfType<BonusChallengeController>().OnPlayButtonClicked();
+        Run(0.1f);
+        Assert.Equal("CodeBreakingScene", Application.loadedLevelName);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void LeavingAMissionEarlyAsksFirst()
+    {
+        GameManager game = Launch();
+        string lastProgram = PlayerPrefs.GetString("LastProgram");
+        ProgramController program = OpenMission(3);
+        program.LoadProgram("[ExpLightChange:1];NR;IB");
+        PMSceneController scene = GameObject.Find("PMSceneController").GetComponent<PMSceneController>();
+        scene.OnBackButtonPressed();
+        MissionExitWindowController exit = Object.FindObjectOfType<MissionExitWindowController>();
+        Assert.Same(GameObject.Find("Canvas").transform, exit.transform.parent);
+        exit.OnClickCancelButton();
+        Run(0.1f);
+        Assert.True(exit == null);
+        Assert.Equal("ProgrammingScene", Application.loadedLevelName);
+
+        scene.OnBackButtonPressed();
+        Object.FindObjectOfType<MissionExitWindowController>().OnClickOKButton();
+        Run(0.1f);
+        Assert.Equal("MissionsSelectionScene", Application.loadedLevelName);
+        Prime31.Localytics.Event left = Events.events.Single(e => e.name == AnalyticsEvent.mission_exitearly);
+        Assert.Equal("3", left.attributes[AnalyticsAttribute.level]);
+        Assert.Equal(AnalyticsValue.yes, left.attributes[AnalyticsAttribute.connected]);
+        Assert.Equal(lastProgram, PlayerPrefs.GetString("LastProgram"));
+        Assert.Equal(0, game.GetLastMissionCompleted());
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void TheFingerHintTutorialsOfMissions1And2StartAndStop()
+    {
+        Launch();
+        ProgramController program = OpenMission(1);
+        Object.FindObjectOfType<Mission1IntroductionPopupController>().OnClickOKButton();
+        Run(0.2f);
+        MissionsInstructionsController hints = GameObject.Find("Canvas/MissionInstructions(Clone)").GetComponent<MissionsInstructionsController>();
+        System.Func<string> showing = () => string.Join(",", new[] { hints.tutorial1, hints.tutorial1b, hints.tutorial1c, hints.tutorial2, hints.tutorial3 }.Where(t => t.activeSelf).Select(t => t.name));
+        Assert.Equal("Tutorial1", showing());
+        Transform finger = hints.tutorial1.transform.Find("FingerHint");
+        Vector3 start = finger.position;
+        Run(0.5f);
+        Assert.NotEqual(start, finger.position);
+        Assert.True(finger.Find("draggingIcon").gameObject.activeSelf);
+
+        DropFromPalette(BlockID.MoveForward, program.newRow.GetComponent<RowUI>());
+        Assert.Equal("Tutorial1b", showing());
+        DropFromPalette(BlockID.TurnLeft, program.newRow.GetComponent<RowUI>());
+        Assert.Equal("Tutorial1c", showing());
+        GameObject tap = hints.tutorial1c.transform.Find("FingerHint/fingerImage").gameObject;
+        bool blinked = false;
+        for (int i = 0; i < 60; i++) { EngineLoop.Step(); blinked |= !tap.activeSelf; }
+        Assert.True(blinked);
+        GameObject.Find("PMSceneController").GetComponent<PMSceneController>().OnPreviewButtonPressed();
+        Assert.Equal("", showing());
+
+        // Mission 2: once the hologram closes, a finger scrolls the palette to the sound blocks, then drags one; a touch ends it.
+        OpenMission(2);
+        Object.FindObjectOfType<Mission1IntroductionPopupController>().OnClickOKButton();
+        HologramDone();
+        hints = GameObject.Find("Canvas/MissionInstructions(Clone)").GetComponent<MissionsInstructionsController>();
+        Assert.Equal("", showing());
+        hints.RemovedHologram();
+        Assert.Equal("Tutorial2", showing());
+        for (int i = 0; i < 300 && !hints.tutorial3.activeSelf; i++) EngineLoop.Step();
+        Assert.Equal("Tutorial3", showing());
+        for (int i = 0; i < 300 && !hints.tutorial2.activeSelf; i++) EngineLoop.Step();
+        Assert.Equal("Tutorial2", showing());
+        Input.touches = new Touch[1];
+        EngineLoop.Step();
+        Input.touches = new Touch[0];
+        Assert.Equal("", showing());
+        Assert.Empty(EngineLoop.Exceptions);
+    }
 }
