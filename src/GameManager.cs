@@ -24,7 +24,7 @@ public enum BlockID
   UnlockDataProbe, UnlockAlarm, UnlockScanner, UnlockProcessorMeltdown, UnlockEscape, UnlockSystemOverload, UnlockCelebratoryDance,
   UnlockCharLuke, UnlockCharPrincessLeia, UnlockCharFinn, UnlockCharC3PO, UnlockCharHanSolo, UnlockCharObiWan, UnlockCharJawa, UnlockCharDarthVader,
   UnlockCharBB8, UnlockCharRey, UnlockCharChewbacca, UnlockCharKylo, 
-  MISSIONAnySoundBlock,
+  MISSIONAnySoundBlock, // the missions' "any sound block" wildcard; not a block, so it has no slot in blocks
   None = 0 };
 
 public enum MissionFailureModes
@@ -61,7 +61,7 @@ public class GameManager : MonoSingleton<GameManager> {
 	private int currentMission = 0;
 	private bool isMissionSuccessful = false;
 	/// <summary>
-	/// Sized 49 so every BlockID (0 to 48) can be used directly as an index; slot 0 (None) is never
+	/// Sized 49 so every block's BlockID (0 to 48) can be used directly as an index; slot 0 (None) is never
 	/// filled.
 	/// </summary>
 	public Block[] blocks = new Block[49];
