@@ -29,7 +29,13 @@ public abstract class AppTest : IDisposable
         UnityEngine.Random.InitState(1);
     }
 
-    public void Dispose() { EngineLoop.Reset(); }
+    /// <summary>What a message, coroutine or Invoke threw fails the test, as Unity would log it.</summary>
+    public void Dispose()
+    {
+        Exception[] thrown = EngineLoop.Exceptions.ToArray();
+        EngineLoop.Reset();
+        Assert.Empty(thrown);
+    }
 
     /// <summary>A new start of the player: no objects, singletons unset, PlayerPrefs read back from their file.</summary>
     protected static void Restart()

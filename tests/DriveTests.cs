@@ -117,7 +117,6 @@ public class DriveTests : AppTest
         drive.OnFwdButtonPressed();
         drive.OnFwdButtonReleased();
         Assert.Equal(new[] { "12 02 08", "12 02 07", "12 02 08" }, ToyReceived());
-        Assert.Empty(EngineLoop.Exceptions);
     }
 
     [Fact]
@@ -244,6 +243,5 @@ public class DriveTests : AppTest
         Run(0.1f);
         Assert.Equal("MainMenuScene", Application.loadedLevelName);
         Assert.Contains("18 1C", ToyReceived());
-        Assert.Empty(EngineLoop.Exceptions);
     }
 }

@@ -408,6 +408,5 @@ public class MenuSettingsTests : AppTest
         EngineLoop.Send(collider, "OnTriggerEnter2D", GameObject.Find("Section0").GetComponent<Collider2D>());
         Assert.Equal(Constants.HIGHLIGHT_BLUE_FILL, troubleshooting.colors.normalColor);
         Assert.Equal(Constants.UNSELECTED_DARK_FILL, about.colors.normalColor);
-        Assert.Empty(EngineLoop.Exceptions);
     }
 }

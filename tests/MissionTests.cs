@@ -57,7 +57,6 @@ public class MissionTests : AppTest
         DragMe[] palette = GameObject.Find("Canvas/MenuScrollviews/Blocks/Content").GetComponentsInChildren<DragMe>();
         Assert.Contains(palette, d => d.draggedBlockID == BlockID.ExpMusic);
         Assert.DoesNotContain(palette, d => d.draggedBlockID == BlockID.RotateLeft);
-        Assert.Empty(EngineLoop.Exceptions);
     }
 
     [Fact]
@@ -107,7 +106,6 @@ public class MissionTests : AppTest
         GameObject limit = rows.Find("Instruction3").gameObject;
         Assert.Equal("Use no more than 11 blocks.", Text(limit, "Caption/Text"));
         Assert.False(limit.transform.Find("Bullet").gameObject.activeSelf);
-        Assert.Empty(EngineLoop.Exceptions);
     }
 
     [Fact]
@@ -122,7 +120,6 @@ public class MissionTests : AppTest
             Assert.Equal(expected + "(Clone)", window.name);
         }
         Assert.Equal(40, game.GetLastMissionCompleted());
-        Assert.Empty(EngineLoop.Exceptions);
     }
 
     [Theory]
@@ -154,7 +151,6 @@ public class MissionTests : AppTest
         Assert.Equal(icon, window.transform.Find("FailingBlock").gameObject.activeSelf);
         if (icon) Assert.Equal(game.GetBlockInfo(block).iconImageName, window.transform.Find("FailingBlock/Icon").GetComponent<Image>().sprite.name);
         Assert.Contains(Events.events, e => e.name == AnalyticsEvent.mission_failed && e.attributes[AnalyticsAttribute.level] == mission.ToString());
-        Assert.Empty(EngineLoop.Exceptions);
     }
 
     [Fact]
@@ -189,7 +185,6 @@ public class MissionTests : AppTest
         final.GetComponent<MissionCompleteFinalWindow>().OnReplayButtonClicked();
         Run(0.1f);
         Assert.False(final.activeSelf);
-        Assert.Empty(EngineLoop.Exceptions);
     }
 
     [Fact]
@@ -213,7 +208,6 @@ public class MissionTests : AppTest
         Object.FindObjectOfType<BonusChallengeController>().OnPlayButtonClicked();
         Run(0.1f);
         Assert.Equal("CodeBreakingScene", Application.loadedLevelName);
-        Assert.Empty(EngineLoop.Exceptions);
     }
 
     [Fact]
@@ -241,7 +235,6 @@ public class MissionTests : AppTest
         Assert.Equal(AnalyticsValue.yes, left.attributes[AnalyticsAttribute.connected]);
         Assert.Equal(lastProgram, PlayerPrefs.GetString("LastProgram"));
         Assert.Equal(0, game.GetLastMissionCompleted());
-        Assert.Empty(EngineLoop.Exceptions);
     }
 
     [Fact]
@@ -287,6 +280,5 @@ public class MissionTests : AppTest
         EngineLoop.Step();
         Input.touches = new Touch[0];
         Assert.Equal("", showing());
-        Assert.Empty(EngineLoop.Exceptions);
     }
 }

@@ -69,7 +69,6 @@ public class ProgramRunTests : AppTest
         Assert.Equal("Send to toy", Label(Scene().sendToToyButton));
         int[] at = new[] { happy, flash, dance, alarm, sad }.Select(c => Toy.Written().FindIndex(w => w.SequenceEqual(c))).ToArray();
         Assert.Equal(at.OrderBy(i => i), at);
-        Assert.Empty(EngineLoop.Exceptions);
     }
 
     [Fact]
@@ -115,7 +114,6 @@ public class ProgramRunTests : AppTest
         Assert.True(blinked);
         Assert.Equal(new[] { "LukeSky_xwing", "MovementSfx", "P058_BabbleBack_015b" }, played.OrderBy(n => n));
         Assert.Empty(Toy.writes);
-        Assert.Empty(EngineLoop.Exceptions);
     }
 
     [Fact]

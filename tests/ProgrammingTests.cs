@@ -34,7 +34,6 @@ public class ProgrammingTests : AppTest
         Assert.DoesNotContain(draggable, d => d.draggedBlockID == BlockID.UnlockAlarm);
         Assert.Equal(new[] { false, true, false, false, false, false }, program.savedProgramContent.programs.Select(s => s.IsEnabled()));
         Assert.Null(GameObject.Find("Canvas/MenuScrollviews/SavedProgramsScrollview"));
-        Assert.Empty(EngineLoop.Exceptions);
     }
 
     [Fact]
@@ -50,7 +49,6 @@ public class ProgrammingTests : AppTest
         DropFromPalette(BlockID.TurnLeft, RowAt(program, 0));
         DropFromPalette(BlockID.Delay, RowAt(program, 0));
         Assert.Equal("[MoveForward:1~ExpLightFlash:1];NR;IB", program.ToString());
-        Assert.Empty(EngineLoop.Exceptions);
     }
 
     [Fact]
@@ -69,7 +67,6 @@ public class ProgrammingTests : AppTest
         DropFromPalette(BlockID.ExpHappy, InnerRow(program, 3));
         DropFromPalette(BlockID.WhenKnobPushed, program.newRow.GetComponent<RowUI>());
         Assert.Equal("[Loop:1,[MoveForward:1]];NR;IB;[WhenKnobPushed,[ExpHappy:1]]", program.ToString());
-        Assert.Empty(EngineLoop.Exceptions);
     }
 
     [Fact]
@@ -107,7 +104,6 @@ public class ProgrammingTests : AppTest
         Run(1f);
         Assert.True(forward == null);
         Assert.Equal("[ExpHappy:1~TurnLeft:1];NR;IB", program.ToString());
-        Assert.Empty(EngineLoop.Exceptions);
     }
 
     [Fact]
@@ -200,7 +196,6 @@ public class ProgrammingTests : AppTest
         Assert.Equal("3NR;IB", game.savedPrograms[2]);
         Assert.False(program.savedProgramContent.programs[2].IsEnabled());
         Assert.Null(program.currentProgram);
-        Assert.Empty(EngineLoop.Exceptions);
     }
 
     [Fact]

@@ -213,6 +213,5 @@ public class ToyLinkTests : AppTest
         Assert.Equal(new[] { "17 02 87 01", "50 8D", "50 91" }, ToyReceived(keepalives: true));
         Run(3f);
         Assert.Empty(ToyReceived(keepalives: true));
-        Assert.Empty(EngineLoop.Exceptions);
     }
 }
