@@ -40,6 +40,7 @@ public abstract class AppTest : IDisposable
     /// <summary>A new start of the player: no objects, singletons unset, PlayerPrefs read back from their file.</summary>
     protected static void Restart()
     {
+        Assert.Empty(EngineLoop.Exceptions);
         EngineLoop.Reset();
         foreach (Type t in typeof(GameManager).Assembly.GetTypes())
         {
