@@ -32,7 +32,7 @@ namespace Headless
         static string pendingScene;
         static bool launched;
 
-        class InvokeCall { public MonoBehaviour target; public string method; public float due, repeat; }
+        class InvokeCall { public MonoBehaviour target; public string method; public float due; }
 
         /// <summary>Builds a prefab asset: objects created inside build stay out of the scene and get no messages.</summary>
         public static GameObject Prefab(Func<GameObject> build)
@@ -64,7 +64,7 @@ namespace Headless
             foreach (InvokeCall call in invokes.ToArray())
             {
                 if (call.due > Time.time || !invokes.Contains(call)) continue;
-                if (call.repeat >= 0f) call.due += call.repeat; else invokes.Remove(call);
+                invokes.Remove(call);
                 if (call.target) Send(call.target, call.method);
             }
             foreach (MonoBehaviour b in Live()) if (b.started && b.isActiveAndEnabled) Send(b, "LateUpdate");
@@ -300,9 +300,9 @@ namespace Headless
 
         // ---- Invoke
 
-        internal static void AddInvoke(MonoBehaviour target, string method, float delay, float repeat)
+        internal static void AddInvoke(MonoBehaviour target, string method, float delay)
         {
-            invokes.Add(new InvokeCall { target = target, method = method, due = Time.time + delay, repeat = repeat });
+            invokes.Add(new InvokeCall { target = target, method = method, due = Time.time + delay });
         }
 
         internal static void CancelInvoke(MonoBehaviour target, string method)

@@ -13,8 +13,6 @@ namespace TMPro
     public static class ShaderUtilities
     {
         public static readonly int ID_UnderlayColor = 1;
-        public static readonly int ID_GlowColor = 2;
-        public static readonly int ID_FaceColor = 3;
     }
 
     public enum TextAlignmentOptions { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
@@ -34,7 +32,6 @@ namespace TMPro
         }
         public float fontSize { get; set; } = 36f;
         public float fontSizeMax { get; set; } = 72f;
-        public float fontSizeMin { get; set; } = 18f;
         public bool enableAutoSizing { get; set; }
         public float characterSpacing { get; set; }
         public Color32 outlineColor { get; set; }

@@ -34,9 +34,7 @@ namespace UnityEngine
 
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
-        public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
         public bool playOnAwake { get; set; } = true;
         /// <summary>Playing while the clip's length has not run out (a looping clip plays until stopped).</summary>
         public bool isPlaying
@@ -47,7 +45,6 @@ namespace UnityEngine
 
         public void Play() { startedAt = Time.time; }
         public void Stop() { startedAt = -1f; }
-        public void Pause() { startedAt = -1f; }
         public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
         public void PlayOneShot(AudioClip clip, float volumeScale) { oneShots.Add(new KeyValuePair<AudioClip, float>(clip, volumeScale)); }
     }
@@ -61,17 +58,13 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
         public float speed { get; set; } = 1f;
-        /// <summary>The state last asked for through Play or a trigger.</summary>
+        /// <summary>The state last asked for through Play.</summary>
         public string state { get; set; } = "";
         public void Play(string stateName) { state = stateName; }
         public void Play(string stateName, int layer, float normalizedTime) { state = stateName; }
-        public void SetTrigger(string name) { parameters[name] = true; state = name; }
-        public void ResetTrigger(string name) { parameters.Remove(name); }
         public void SetBool(string name, bool value) { parameters[name] = value; }
         public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && (bool)v; }
-        public void SetInteger(string name, int value) { parameters[name] = value; }
         public void SetFloat(string name, float value) { parameters[name] = value; }
         /// <summary>The state asked for last, finished once its time (settable) has passed.</summary>
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { name = state, normalizedTime = stateTime }; }
@@ -85,24 +78,15 @@ namespace UnityEngine
         public bool IsName(string stateName) { return name == stateName; }
     }
 
-    public class RuntimeAnimatorController : Object { }
-
     public class Camera : Behaviour
     {
         public static Camera main { get { return FindObjectOfType<Camera>(); } }
-        public Vector3 ScreenToWorldPoint(Vector3 p) { return p; }
         public Vector3 WorldToScreenPoint(Vector3 p) { return p; }
     }
 
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
-
     public sealed class Canvas : Behaviour
     {
-        public RenderMode renderMode { get; set; }
-        public Camera worldCamera { get; set; }
-        public float scaleFactor { get; set; } = 1f;
         public int sortingOrder { get; set; }
-        public bool overrideSorting { get; set; }
         public static void ForceUpdateCanvases() { }
     }
 
@@ -111,7 +95,6 @@ namespace UnityEngine
         public float alpha { get; set; } = 1f;
         public bool interactable { get; set; } = true;
         public bool blocksRaycasts { get; set; } = true;
-        public bool ignoreParentGroups { get; set; }
     }
 
     public class Renderer : Component
@@ -130,7 +113,6 @@ namespace UnityEngine
     /// <summary>No physics: containment is plain geometry around the transform's position.</summary>
     public class Collider2D : Behaviour
     {
-        public bool isTrigger { get; set; }
         public Vector2 offset { get; set; }
         public virtual bool OverlapPoint(Vector2 point) { return false; }
     }
@@ -152,21 +134,6 @@ namespace UnityEngine
         public override bool OverlapPoint(Vector2 point)
         {
             return Vector2.Distance(point, (Vector2)transform.position + offset) <= radius * transform.lossyScale.x;
-        }
-    }
-
-    public sealed class PolygonCollider2D : Collider2D
-    {
-        public Vector2[] points { get; set; } = new Vector2[0];
-        public override bool OverlapPoint(Vector2 point)
-        {
-            Vector2 p = point - ((Vector2)transform.position + offset);
-            bool inside = false;
-            for (int i = 0, j = points.Length - 1; i < points.Length; j = i++)
-                if ((points[i].y > p.y) != (points[j].y > p.y) &&
-                    p.x < (points[j].x - points[i].x) * (p.y - points[i].y) / (points[j].y - points[i].y) + points[i].x)
-                    inside = !inside;
-            return inside;
         }
     }
 

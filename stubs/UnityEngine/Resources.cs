@@ -57,8 +57,6 @@ namespace UnityEngine
             if (type == typeof(GameObject)) return PrefabReader.Read(File.ReadAllText(file, Encoding.UTF8));
             return (Object)Activator.CreateInstance(type, true);
         }
-
-        public static void UnloadUnusedAssets() { }
     }
 
     public class ScriptableObject : Object { }

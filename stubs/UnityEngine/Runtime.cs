@@ -12,12 +12,9 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
         public static float realtimeSinceStartup { get; private set; }
-        public static float unscaledTime { get { return realtimeSinceStartup; } }
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
-        internal static float levelLoadTime;
 
         internal static void Advance(float frame)
         {
@@ -30,7 +27,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            time = deltaTime = unscaledDeltaTime = realtimeSinceStartup = levelLoadTime = 0f;
+            time = deltaTime = unscaledDeltaTime = realtimeSinceStartup = 0f;
             timeScale = 1f;
             frameCount = 0;
         }
@@ -45,8 +42,6 @@ namespace UnityEngine
         ChineseTraditional, Unknown, Hungarian = 18
     }
 
-    public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
-
     public static class Application
     {
         /// <summary>Addresses passed to OpenURL, in order (nothing is opened).</summary>
@@ -54,14 +49,10 @@ namespace UnityEngine
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
         public static string loadedLevelName { get; internal set; } = "";
         public static int targetFrameRate { get; set; }
-        public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
-        public static bool isEditor { get { return false; } }
-        public static string persistentDataPath { get { return AppContext.BaseDirectory; } }
 
         /// <summary>Takes effect at the end of the frame, as in Unity.</summary>
         public static void LoadLevel(string name) { EngineLoop.RequestScene(name); }
         public static void OpenURL(string url) { openedURLs.Add(url); Debug.Log("OpenURL " + url); }
-        public static void Quit() { }
 
         internal static void Reset() { openedURLs.Clear(); loadedLevelName = ""; }
     }
@@ -82,7 +73,6 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public TouchPhase phase { get; set; }
     }
@@ -92,11 +82,9 @@ namespace UnityEngine
         public static Touch[] touches { get; set; } = new Touch[0];
         public static int touchCount { get { return touches.Length; } }
         public static bool multiTouchEnabled { get; set; } = true;
-        public static Vector3 mousePosition { get; set; }
         /// <summary>Mouse buttons held down, settable by the caller.</summary>
         public static readonly bool[] mouseButtons = new bool[3];
         public static bool GetMouseButton(int button) { return mouseButtons[button]; }
-        public static Touch GetTouch(int index) { return touches[index]; }
     }
 
     public class MissingReferenceException : Exception { public MissingReferenceException(string message) : base(message) { } }
@@ -125,11 +113,9 @@ namespace UnityEngine.SceneManagement
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
         public static void LoadScene(string name) { Application.LoadLevel(name); }
-        public static Scene GetActiveScene() { return new Scene { name = Application.loadedLevelName }; }
 
         internal static void Loaded(string name)
         {
-            Time.levelLoadTime = Time.time;
             if (sceneLoaded != null) sceneLoaded(new Scene { name = name }, LoadSceneMode.Single);
         }
 
