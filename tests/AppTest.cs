@@ -85,6 +85,9 @@ public abstract class AppTest : IDisposable
         return keepalives ? received : received.FindAll(w => w != "50 8D");
     }
 
+    /// <summary>A sequence packet (0x17, type, id low, id high): the start the toy receives, or the end it reports.</summary>
+    protected static byte[] Sequence(BLECodes.SequenceType type, int id) { return new byte[] { 23, (byte)type, (byte)(id & 0xff), (byte)(id >> 8) }; }
+
     /// <summary>The toy sends a packet; the frame that delivers it is run.</summary>
     protected static void ToySends(params byte[] packet)
     {

@@ -83,7 +83,7 @@ public class DriveTests : AppTest
 
     static string Hex(params int[] bytes) { return string.Join(" ", bytes.Select(b => b.ToString("X2"))); }
 
-    static string SequenceStart(BLECodes.SequenceType type, int id) { return Hex(0x17, (int)type, id & 0xFF, id >> 8); }
+    static string SequenceStart(BLECodes.SequenceType type, int id) { return Hex(Sequence(type, id).Select(b => (int)b).ToArray()); }
 
     [Fact]
     public void HoldingADriveButtonTurnsTheCamThenRunsTheMotorUntilRelease()
@@ -195,7 +195,7 @@ public class DriveTests : AppTest
         ToySends(0x20, 0x02, 0x00);
         Assert.Empty(ToyReceived());
         int motor = (int)BLECodes.MotorSequence.Excited_To_Dance_10;
-        ToySends(0x17, (byte)BLECodes.SequenceType.MOTOR, (byte)(motor & 0xFF), (byte)(motor >> 8));
+        ToySends(Sequence(BLECodes.SequenceType.MOTOR, motor));
         ToySends(0x20, 0x04, 0x00);
         Assert.StartsWith("10 ", ToyReceived().Single());
 

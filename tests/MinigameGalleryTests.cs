@@ -47,7 +47,7 @@ public class MinigameGalleryTests : AppTest
         Assert.Equal("MiniGame_Dial_Number_Red", game.dialBase.transform.Find(absent.ToString()).GetComponent<SpriteRenderer>().sprite.name);
         Assert.Equal(4, TriesLeft(game.lightBar));
         Assert.True(game.runButton.GetComponent<Button>().interactable);
-        Assert.Contains(BluetoothLEHardwareInterface.Written(), w => w.SequenceEqual(Sequence(BLECodes.MovementSequence.Skynet_Reveal_Intro)));
+        Assert.Contains(BluetoothLEHardwareInterface.Written(), w => w.SequenceEqual(Sequence(BLECodes.SequenceType.HIGH_LEVEL, BLECodes.MovementSequence.Skynet_Reveal_Intro)));
 
         Choose(game, 1, code[1]);
         Choose(game, 2, code[2]);
@@ -57,7 +57,7 @@ public class MinigameGalleryTests : AppTest
         Assert.True(manager.IsMinigameCompleted(3));
         Assert.True(manager.GetBlockInfo(BlockID.UnlockCharJawa).isAvailable);
         Assert.Equal("MiniGame_PopUpWindow_Char_Jawa", game.successRewardImage.GetComponent<Image>().sprite.name);
-        Assert.Contains(BluetoothLEHardwareInterface.Written(), w => w.SequenceEqual(Sequence(BLECodes.MovementSequence.HappyDance_Compete)));
+        Assert.Contains(BluetoothLEHardwareInterface.Written(), w => w.SequenceEqual(Sequence(BLECodes.SequenceType.HIGH_LEVEL, BLECodes.MovementSequence.HappyDance_Compete)));
         Prime31.Localytics.Event result = Prime31.Localytics.events.Last(e => e.name == AnalyticsEvent.minigame_level1);
         Assert.Equal(AnalyticsValue.succeed, result.attributes[AnalyticsAttribute.count]);
         Assert.Equal("2", result.attributes[AnalyticsAttribute.tries]);
@@ -224,9 +224,6 @@ public class MinigameGalleryTests : AppTest
         return go;
     }
 
-    /// <summary>Connects the toy through the stand-in: the BLE start, then the scan if nothing has started it.</summary>
-    static byte[] Sequence(ushort id) { return new byte[] { 23, (byte)BLECodes.SequenceType.HIGH_LEVEL, (byte)(id & 0xff), (byte)(id >> 8) }; }
-
     /// <summary>The toy received one of the responses and reports the end of the motor sequence it runs.</summary>
     static void ToyEndsResponse(BLECodes.HLSequence[] responses)
     {
@@ -234,7 +231,7 @@ public class MinigameGalleryTests : AppTest
         BLECodes.HLSequence response = (BLECodes.HLSequence)(sent[2] | sent[3] << 8);
         Assert.Contains(response, responses);
         ushort motor = (ushort)(BLECodes.MotorSequence)Enum.Parse(typeof(BLECodes.MotorSequence), response.ToString().Substring("eHL_".Length));
-        BluetoothLEHardwareInterface.Notify(new byte[] { 23, (byte)BLECodes.SequenceType.MOTOR, (byte)(motor & 0xff), (byte)(motor >> 8) });
+        BluetoothLEHardwareInterface.Notify(Sequence(BLECodes.SequenceType.MOTOR, motor));
     }
 
     static GameObject Grid()

@@ -15,7 +15,6 @@ public class ProgramRunTests : AppTest
 
     // A start command and the toy's end report share their layout.
     static byte[] Playlist(BLECodes.PNum p) { int i = (int)p; return new byte[] { 16, (byte)(i & 0xff), (byte)(i >> 8) }; }
-    static byte[] Sequence(BLECodes.SequenceType type, int id) { return new byte[] { 23, (byte)type, (byte)(id & 0xff), (byte)(id >> 8) }; }
 
     static int Sent(byte[] bytes) { return Toy.Written().Count(w => w.SequenceEqual(bytes)); }
 
