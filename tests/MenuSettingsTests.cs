@@ -65,15 +65,15 @@ public class MenuSettingsTests : AppTest
         gate.monthButton = Labeled("MonthButton", gate.birthdateWindow);
         gate.monthDropDown = Inactive(Obj("MonthDropDown", gate.birthdateWindow));
         gate.monthPanel = Obj("MonthPanel", gate.monthDropDown);
-        gate.monthDropDownPrefab = Inactive(Labeled("IndividualMonthButton", gate.monthPanel));
+        gate.monthDropDownPrefab = ListButton("IndividualMonthButton", gate.monthPanel);
         gate.dateButton = Labeled("DateButton", gate.birthdateWindow);
         gate.dateDropDown = Inactive(Obj("DateDropDown", gate.birthdateWindow));
         gate.datePanel = Obj("DatePanel", gate.dateDropDown);
-        gate.dateDropDownPrefab = Inactive(Labeled("IndividualDateButton", gate.datePanel));
+        gate.dateDropDownPrefab = ListButton("IndividualDateButton", gate.datePanel);
         gate.yearButton = Labeled("YearButton", gate.birthdateWindow);
         gate.yearDropDown = Inactive(Obj("YearDropDown", gate.birthdateWindow));
         gate.yearPanel = Obj("YearPanel", gate.yearDropDown);
-        gate.yearDropDownPrefab = Inactive(Labeled("IndividualYearButton", gate.yearPanel));
+        gate.yearDropDownPrefab = ListButton("IndividualYearButton", gate.yearPanel);
         gate.continueButton = Obj("ContinueButton", gate.birthdateWindow, typeof(Image), typeof(Button));
         gate.continueButton.GetComponent<Button>().onClick.AddListener(gate.OnContinueClicked);
         gate.continueButtonText = Obj("Text", gate.continueButton, typeof(TextMeshProUGUI));
@@ -85,15 +85,26 @@ public class MenuSettingsTests : AppTest
         return gate;
     }
 
+    /// <summary>A list button's template, its click wired to its script as the template holds it.</summary>
+    static GameObject ListButton(string name, GameObject panel)
+    {
+        GameObject go = Inactive(Labeled(name, panel));
+        go.AddComponent<Button>().onClick.AddListener(go.AddComponent<ParentalGateDropDownButton>().OnClick);
+        return go;
+    }
+
+    /// <summary>A tap on the list button of that number.</summary>
+    static void Pick(GameObject panel, int number) { Tap(panel.transform.Find(number.ToString()).gameObject); }
+
     /// <summary>Picks a birth date from the three lists, year first, as a user would.</summary>
     static void EnterBirthDate(ParentalGateController gate, DateTime date)
     {
         gate.OnYearClicked();
-        gate.OnIndivYearClicked(date.Year);
+        Pick(gate.yearPanel, date.Year);
         gate.OnMonthClicked();
-        gate.OnIndivMonthClicked(date.Month);
+        Pick(gate.monthPanel, date.Month);
         gate.OnDateClicked();
-        gate.OnIndivDateClicked(date.Day);
+        Pick(gate.datePanel, date.Day);
     }
 
     static MainMenuController MainMenu()
@@ -267,9 +278,12 @@ public class MenuSettingsTests : AppTest
         Assert.True(continueButton.interactable);
         Assert.Equal(thirteenthBirthday.Year.ToString(), Label(gate.yearButton).text);
 
-        gate.OnIndivMonthClicked(1);
-        gate.OnIndivDateClicked(31);
-        gate.OnIndivMonthClicked(4);
+        gate.OnMonthClicked();
+        Pick(gate.monthPanel, 1);
+        gate.OnDateClicked();
+        Pick(gate.datePanel, 31);
+        gate.OnMonthClicked();
+        Pick(gate.monthPanel, 4);
         Assert.Equal("April", Label(gate.monthButton).text);
         Assert.Equal("1", Label(gate.dateButton).text);
         gate.OnDateClicked();

@@ -71,6 +71,9 @@ namespace Headless
         {
             if (value == null || value is string || value.GetType().IsPrimitive || value.GetType().IsEnum) return value;
             if (value is Object o) return map.TryGetValue(o, out object m) ? m : o;
+            // A click wired to a script inside the clone calls the copy of that script.
+            if (value is Delegate d && d.Target is Object target && map.TryGetValue(target, out object copied))
+                return Delegate.CreateDelegate(d.GetType(), copied, d.Method);
             if (value is Array array)
             {
                 Array copy = Array.CreateInstance(array.GetType().GetElementType(), array.Length);
