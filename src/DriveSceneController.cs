@@ -96,6 +96,7 @@ public class DriveSceneController : MonoBehaviour
 		if (MonoSingleton<BLEManager>.Instance != null) {
 			// The same flag value as the one used to stop a long drive on release.
 			MonoSingleton<BLEManager>.Instance.StopSequencesWithFlags (28);
+			MonoSingleton<DrivingManager>.Instance.StopDriving ();
 		}
 		
 		sequencePlayer.OnSequencesAndPlaylistsEnded -= SequencePlaybackFinished;
@@ -109,6 +110,7 @@ public class DriveSceneController : MonoBehaviour
 	
 	public void OnHelpButtonClicked ()
 	{	
+		SetHelpScreen (true);
 	}
 	
 	public void OnHelpCloseButtonClicked ()

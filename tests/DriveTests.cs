@@ -226,22 +226,37 @@ public class DriveTests : AppTest
         Assert.Equal(r2d2.transform.localPosition, help.r2d2Text.transform.localPosition);
         Assert.Equal(drive.animationScrollView.transform.localPosition, help.expressionsText.transform.localPosition);
 
-        help.OnHelpButtonPressed();
-        Assert.True(help.gameObject.activeSelf);
-        Assert.Contains(Prime31.Localytics.events, e => e.name == "drive_help_selected");
-        help.OnCloseButtonPressed();
-        drive.OnHelpCloseButtonClicked();
-        Assert.False(help.gameObject.activeSelf);
-        Assert.True(helpButton.activeSelf);
-        Assert.False(helpCloseButton.activeSelf);
-        Assert.False(moreHelpButton.activeSelf);
-        Assert.All(canvas.GetComponentsInChildren<Button>(), b => Assert.True(b.interactable));
-        Assert.Equal(Color.white, r2d2.GetComponent<Image>().color);
+        // The help button reaches both the overlay and the scene controller; it opens again after a close.
+        for (int i = 0; i < 2; i++)
+        {
+            help.OnHelpButtonPressed();
+            drive.OnHelpButtonClicked();
+            Assert.True(help.gameObject.activeSelf);
+            Assert.False(helpButton.activeSelf);
+            Assert.True(helpCloseButton.activeSelf);
+            Assert.True(moreHelpButton.activeSelf);
+            Assert.False(drive.rightButton.GetComponent<Button>().interactable);
+            Assert.NotEqual(Color.white, r2d2.GetComponent<Image>().color);
+            help.OnCloseButtonPressed();
+            drive.OnHelpCloseButtonClicked();
+            Assert.False(help.gameObject.activeSelf);
+            Assert.True(helpButton.activeSelf);
+            Assert.False(helpCloseButton.activeSelf);
+            Assert.False(moreHelpButton.activeSelf);
+            Assert.All(canvas.GetComponentsInChildren<Button>(), b => Assert.True(b.interactable));
+            Assert.Equal(Color.white, r2d2.GetComponent<Image>().color);
+        }
+        Assert.Equal(2, Prime31.Localytics.events.Count(e => e.name == "drive_help_selected"));
 
+        // Back pressed while a drive waits for the cam: the cam reported later starts no motor.
         ToyReceived();
+        drive.OnFwdButtonPressed();
         drive.OnBackButtonClicked();
         Run(0.1f);
         Assert.Equal("MainMenuScene", Application.loadedLevelName);
         Assert.Contains("18 1C", ToyReceived());
+        ToySends(0x20, 10 << 3, 0x00);
+        Run(1f);
+        Assert.DoesNotContain(ToyReceived(), p => p.StartsWith("14 "));
     }
 }
