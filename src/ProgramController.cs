@@ -108,6 +108,7 @@ public class ProgramController : MonoBehaviour
 
     public void ExecuteProgram(bool preview)
     {
+        StopCoroutine("ScrollTo");
         timer = 0;
         previewMode = preview;
 

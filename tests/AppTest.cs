@@ -230,12 +230,14 @@ public abstract class AppTest : IDisposable
         return new PointerEventData(EventSystem.current) { pointerDrag = dragged, position = position, delta = new Vector2(10f, 0f) };
     }
 
-    /// <summary>Drags the palette's block into the workspace and drops it on target, as the event system calls the handlers.</summary>
+    /// <summary>Drags the palette's block from the palette into the workspace and drops it on target, as the event system calls the handlers.</summary>
     protected static void DropFromPalette(BlockID id, RowUI target)
     {
         DragMe item = UnityEngine.Object.FindObjectsOfType<DragMe>().First(d => d.draggedBlockID == id);
-        PointerEventData data = DragData(item.gameObject, Vector2.zero);
+        PointerEventData data = DragData(item.gameObject, new Vector2(-1000f, 0f));
         item.OnBeginDrag(data);
+        item.OnDrag(data);
+        data.position = Vector2.zero;
         item.OnDrag(data);
         target.OnDrop(data);
         item.OnEndDrag(data);

@@ -97,6 +97,8 @@ public class ProgramRunTests : AppTest
         ProgramController program = OpenProgrammingScene();
         program.LoadProgram("[MoveForward:2];[ExpHappy:1~ExpLightFlash:2];[Delay:1];[UnlockCharLuke];NR;IB");
         CanvasGroup light = program.GetComponentsInChildren<LightBlockController>()[0].transform.Find("ActionImage").GetComponent<CanvasGroup>();
+        // Pressed in the frame of a drop, while the workspace scrolls to the new block.
+        DropFromPalette(BlockID.Delay, program.newRow.GetComponent<RowUI>());
         Scene().OnPreviewButtonPressed();
         Assert.Equal("Stop", Label(Scene().previewButton));
 
