@@ -49,7 +49,6 @@ public class MenuSettingsTests : AppTest
     static void ConnectToy()
     {
         BluetoothLEHardwareInterface.toyInRange = true;
-        BLEManager.Instance.StartScanningForToy();
         Run(0.5f);
         Assert.True(BLEManager.Instance.IsConnectedToToy());
     }

@@ -15,7 +15,14 @@ public class ToyLinkTests : AppTest
     [Fact]
     public void LaunchFocusConnectsToTheToyAndTagsTheFirstConnectionOnce()
     {
+        // The toy is switched on while the app scans for it.
+        BluetoothLEHardwareInterface.toyInRange = false;
         Launch();
+        Run(1f);
+        Assert.False(BLEManager.Instance.IsConnectedToToy());
+        Assert.True(BluetoothLEHardwareInterface.scanning);
+        BluetoothLEHardwareInterface.toyInRange = true;
+        Run(0.5f);
         Assert.True(BLEManager.Instance.IsConnectedToToy());
         Assert.True(BluetoothLEHardwareInterface.connected);
         Assert.False(BluetoothLEHardwareInterface.scanning);

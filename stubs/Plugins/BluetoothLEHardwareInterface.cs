@@ -1,8 +1,9 @@
 // Stand-in for the BLE plugin (BluetoothLEHardwareInterface) and the toy behind it. A plain
-// device stand-in, not a simulation: Initialize succeeds, a scan reports one toy, connecting
-// reports the toy service's four characteristics, a subscription keeps its callback, a write is
-// recorded and acknowledged. Every reply of the toy (a notification, a drop) is pushed by the
-// caller through Notify and Disconnect. Callbacks arrive on a later frame, never inside the call.
+// device stand-in, not a simulation: Initialize succeeds, a running scan reports the toy on each
+// frame it is in range, connecting reports the toy service's four characteristics, a subscription
+// keeps its callback, a write is recorded and acknowledged. Every reply of the toy (a
+// notification, a drop) is pushed by the caller through Notify and Disconnect. Callbacks arrive on
+// a later frame, never inside the call.
 using System;
 using System.Collections.Generic;
 using Headless;
@@ -38,6 +39,8 @@ public class BluetoothLEHardwareInterface
 
     static void Deliver()
     {
+        // A running scan finds the toy on any frame it is in range, also one switched on later.
+        if (scanning && toyInRange && scanFound != null) scanFound(ToyAddress, toyName);
         Action[] now = pending.ToArray();
         pending.Clear();
         foreach (Action callback in now) callback();
@@ -87,7 +90,6 @@ public class BluetoothLEHardwareInterface
     {
         scanning = true;
         scanFound = action;
-        Later(() => { if (scanning && toyInRange && scanFound != null) scanFound(ToyAddress, toyName); });
     }
 
     public static void StopScan() { scanning = false; }
