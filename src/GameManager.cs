@@ -243,9 +243,8 @@ public class GameManager : MonoSingleton<GameManager> {
 		if(val)
 		{
 			// The check runs before SetLastMissionCompleted, so it sees the value from before this
-			// win; finishing the last mission when the one before it was the highest is what fires
-			// the event.
-			if(GetLastMissionCompleted() == Constants.NUM_MISSIONS - 1 ) 
+			// win; passing the last mission when it was not done before is what fires the event.
+			if(currentMission == Constants.NUM_MISSIONS && GetLastMissionCompleted() < Constants.NUM_MISSIONS) 
 			{
 				Analytics.Instance.TagEvent(AnalyticsEvent.all_missions_completed); 
 			}

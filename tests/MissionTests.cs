@@ -181,7 +181,7 @@ public class MissionTests : AppTest
         GameObject final = RunExpectedProgram(40);
         Assert.Equal("MissionCompleteFinalWindow(Clone)", final.name);
         Assert.Equal(40, game.GetLastMissionCompleted());
-        Assert.Contains(Events.events, e => e.name == AnalyticsEvent.all_missions_completed);
+        Assert.Single(Events.events, e => e.name == AnalyticsEvent.all_missions_completed);
         final.GetComponent<MissionCompleteFinalWindow>().OnReplayButtonClicked();
         Run(0.1f);
         Assert.False(final.activeSelf);

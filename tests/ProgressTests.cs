@@ -17,10 +17,15 @@ public class ProgressTests : AppTest
         Assert.Equal(7, game.GetLastMissionCompleted());
         Assert.DoesNotContain(Prime31.Localytics.events, e => e.name == AnalyticsEvent.all_missions_completed);
 
+        // Only passing the last mission for the first time completes them all; a replay, earlier or of the last, does not.
         game.SetLastMissionCompleted(39);
+        game.SetCurrentMission(18);
+        game.SetIsMissionSuccessful(true);
+        Assert.DoesNotContain(Prime31.Localytics.events, e => e.name == AnalyticsEvent.all_missions_completed);
         game.SetCurrentMission(40);
         game.SetIsMissionSuccessful(true);
-        Assert.Contains(Prime31.Localytics.events, e => e.name == AnalyticsEvent.all_missions_completed);
+        game.SetIsMissionSuccessful(true);
+        Assert.Single(Prime31.Localytics.events, e => e.name == AnalyticsEvent.all_missions_completed);
         Assert.Equal(40, game.GetLastMissionCompleted());
     }
 
