@@ -50,5 +50,6 @@ public static class AppStart
             for (; seen < written.Count; seen++)
                 Console.WriteLine("t=" + Time.time.ToString("0.00") + "s toy received: " + BitConverter.ToString(written[seen]).Replace('-', ' '));
         }
+        Application.Quit();
     }
 }

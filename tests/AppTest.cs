@@ -37,11 +37,12 @@ public abstract class AppTest : IDisposable
         Assert.Empty(thrown);
     }
 
-    /// <summary>A new start of the player: no objects, singletons unset, PlayerPrefs read back from their file.</summary>
+    /// <summary>A new start of the player after a quit: no objects, singletons unset, PlayerPrefs read back from their file.</summary>
     protected static void Restart()
     {
         Assert.Empty(EngineLoop.Exceptions);
         EngineLoop.Reset();
+        Application.Quit();
         foreach (Type t in typeof(GameManager).Assembly.GetTypes())
         {
             if (t.ContainsGenericParameters) continue;

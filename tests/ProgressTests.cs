@@ -63,13 +63,15 @@ public class ProgressTests : AppTest
         GameManager game = Launch();
         game.SetUserProgram(2, "3[MoveForward:1];NR;IB");
         game.SetLastProgram("[Delay:2];NR;IB");
-        PlayerPrefs.Save();
         Restart();
         game = Launch();
         Assert.Equal(new[] { "1NR;IB", "2NR;IB", "3[MoveForward:1];NR;IB", "4NR;IB", "5NR;IB", "6NR;IB" }, game.savedPrograms);
+        Assert.Equal("[Delay:2];NR;IB", game.lastProgram);
         game.DeleteUserProgram(2);
         Assert.Equal("3NR;IB", game.savedPrograms[2]);
-        Assert.Equal("[Delay:2];NR;IB", game.lastProgram);
+        Restart();
+        game = Launch();
+        Assert.Equal("3NR;IB", game.savedPrograms[2]);
     }
 
     [Fact]

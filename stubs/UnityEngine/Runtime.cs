@@ -53,6 +53,8 @@ namespace UnityEngine
         /// <summary>Takes effect at the end of the frame, as in Unity.</summary>
         public static void LoadLevel(string name) { EngineLoop.RequestScene(name); }
         public static void OpenURL(string url) { openedURLs.Add(url); Debug.Log("OpenURL " + url); }
+        /// <summary>A normal exit of the player: PlayerPrefs are written, as Unity does.</summary>
+        public static void Quit() { PlayerPrefs.Save(); }
 
         internal static void Reset() { openedURLs.Clear(); loadedLevelName = ""; }
     }
