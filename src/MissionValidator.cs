@@ -659,8 +659,12 @@ public class MissionValidator {
     {
 		missionIdx = missionID - 1;
 		blockCount = 0;
-		// Cleared so that repeats from an earlier validation cannot trigger the no-repeat rule.
+		// Cleared so that repeats, failures and progress from an earlier validation cannot carry
+		// into this one.
 		previousBlockTypeRepeatSetting.Clear();
+		failureMode = MissionFailureModes.SUCCESS_NO_ERROR_FOUND;
+		lastCompleteMissionRow = 0;
+		blockIterationCountDict.Clear();
 		RowController rowController;
 		bool foundInvalidLoopRepetitionCount = false;
 		int loopBlockCount = 0;
@@ -752,17 +756,21 @@ public class MissionValidator {
 				// The handler's When block sits on a child of the interrupt object.
 				WhenController interruptController = interrupt.transform.GetComponentInChildren<WhenController>();
 				foundBlockID = interruptController.blockID;
-				// Dictionary.Add throws ArgumentException if two handlers of the same type are
-				// placed.
-				interrupsFoundMissingRows.Add(foundBlockID, false);
+				// A second handler of the same type is extraneous.
+				if (interrupsFoundMissingRows.ContainsKey(foundBlockID) && failureMode == MissionFailureModes.SUCCESS_NO_ERROR_FOUND)
+				{
+					failureMode = MissionFailureModes.EXTRANEOUS_BLOCKS_USED;
+					failureBlock = foundBlockID;
+				}
+				interrupsFoundMissingRows[foundBlockID] = false;
 				Debug.Log("Found interrupt type " + foundBlockID);
 
 				if (MissionList[missionIdx].interruptRows.TryGetValue(foundBlockID, out interruptMissionCriteria))
 				{
 					interruptController.GetWhenRows();
 					int i;
-					// Handler rows are compared to mission rows by position, only up to the
-					// shorter of the two lists.
+					// Handler rows are compared to mission rows by position, up to the shorter of
+					// the two lists; the longer one's remaining rows are reported below.
 					for (i = 0; i < interruptController.whenRows.Count && i < interruptMissionCriteria.Length; i++)
 					{
 						interruptController.whenRows[i].GetRowBlocks();
@@ -778,6 +786,12 @@ public class MissionValidator {
 						failureMode = MissionFailureModes.EXTRANEOUS_BLOCKS_USED;
 						interruptController.whenRows[i].GetRowBlocks();
 						failureBlock = interruptController.whenRows[i].rowBlocks[0].blockID;
+					}
+					// the interrupt is missing rows the mission asks for
+					else if (i < interruptMissionCriteria.Length && failureMode == MissionFailureModes.SUCCESS_NO_ERROR_FOUND)
+					{
+						failureMode = MissionFailureModes.BLOCK_MISSING_OR_MISPLACED;
+						failureBlock = interruptMissionCriteria[i][0].BlockType;
 					}
 				}
 			}
@@ -962,6 +976,8 @@ public class MissionValidator {
     {
 		// One flag per mission block. The mission tables hold at most three blocks per row.
 		bool[] matchFound = new bool[3];
+		// A match undoes only a failure set by this row; one from an earlier handler row stands.
+		MissionFailureModes failureModeBefore = failureMode;
 
 		// Handler rows are added to the same total that is checked against maxBlocks.
 		blockCount += programRow.Count;
@@ -1001,7 +1017,7 @@ public class MissionValidator {
 				return false;
 			}
 		}
-		failureMode = MissionFailureModes.SUCCESS_NO_ERROR_FOUND;
+		failureMode = failureModeBefore;
 		return true;
 	}
 
