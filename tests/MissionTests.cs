@@ -131,6 +131,8 @@ public class MissionTests : AppTest
     [InlineData(16, ";[WhenKnobPushed,[ExpHappy:1]];[WhenForceDetected,[ExpHappy:1],[ExpSad:1]]", MissionFailureModes.EXTRANEOUS_BLOCKS_USED, BlockID.ExpSad, 5)]
     [InlineData(7, "[ExpSurprise:1];[ExpSurprise:1~ExpLightChange:1]", MissionFailureModes.SAME_BLOCK_SHOULD_BE_DIFFERENT, BlockID.ExpSurprise, 2)]
     [InlineData(19, ";[WhenKnobSelected,[ShuffleInPlace:3~ExpLightFlash:6]]", MissionFailureModes.BLOCK_MISSING_OR_MISPLACED, BlockID.MISSIONAnySoundBlock, 1)]
+    [InlineData(23, ";[WhenSpeechDetected,[MoveBackward:1],[MoveBackward:1],[ExpLaughing:1]]", MissionFailureModes.BLOCK_MISSING_OR_MISPLACED, BlockID.MoveForward, 1)]
+    [InlineData(23, ";[WhenSpeechDetected,[MoveForward:1]]", MissionFailureModes.BLOCK_MISSING_OR_MISPLACED, BlockID.MoveBackward, 1)]
     public void AWrongProgramFailsWithItsCauseAndFailingBlock(int mission, string rows, MissionFailureModes cause, BlockID block, int text)
     {
         // The handler rows of mission 16 are an extra row that never ran (only the knob handler is tapped), and the
