@@ -187,11 +187,13 @@ public class WhenController : BlockController {
                     case SubState.Init:
                         rowIndex = 0;
                         subState = SubState.NextRow;
+                        // with no rows to run, the block is completed at once
+                        if (whenRows.Count == 0) {
+                            state = BlockState.End;
+                        }
                         break;
 
                     case SubState.NextRow:
-                        // An empty whenRows throws here, because index 0 is read before any count
-                        // check.
                         rowController = whenRows[rowIndex];
                         rowController.Execute();
                         subState = SubState.Wait;

@@ -148,11 +148,14 @@ public class ProgramRunTests : AppTest
         Toy.toyInRange = false;
         Launch();
         ProgramController program = OpenProgrammingScene();
-        program.LoadProgram("NR;IB;[WhenKnobPushed,[ExpHappy:1]]");
+        program.LoadProgram("NR;IB;[WhenKnobPushed,[ExpHappy:1]];[WhenSharpSound]");
         Scene().OnPreviewButtonPressed();
         Run(0.5f);
         Assert.Null(program.previewSoundPlayer.clip);
 
+        // A When block with no rows under it ends at once.
+        SelectAndClick(program.transform.Find("Scrollview/Content").GetChild(3).gameObject);
+        Run(0.5f);
         GameObject whenRow = program.transform.Find("Scrollview/Content").GetChild(2).gameObject;
         SelectAndClick(whenRow);
         Run(0.5f);
