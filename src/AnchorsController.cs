@@ -88,7 +88,7 @@ public class AnchorsController : MonoBehaviour {
 
         // Any earlier scroll is cancelled before the new one starts.
         StopScroll();
-        StartCoroutine(ScrollToPosition(anchors[i].StartPosition));
+        StartCoroutine("ScrollToPosition", anchors[i].StartPosition);
 
         blocksScrollview.SetActive(true);
         savedProgramsScrollview.SetActive(false);
@@ -123,8 +123,6 @@ public class AnchorsController : MonoBehaviour {
 
     // stop scrolling to the view of the target Block button's group
     public void StopScroll() {
-        // Stopping by name does not affect a coroutine started with an IEnumerator; that loop only
-        // ends when it reaches its target.
         StopCoroutine("ScrollToPosition");
         autoScrolling = false;
         targetPosition = anchorsContent.anchoredPosition;
@@ -136,8 +134,8 @@ public class AnchorsController : MonoBehaviour {
         if (!autoScrolling) {
             for (int i = 1; i < anchors.Length; i++) {
                 // Highlights the last anchor whose start is at or above the current position; past
-                // the final start nothing changes.
-                if (anchorsContent.anchoredPosition.y < anchors[i].StartPosition.y) {
+                // the final start nothing changes. Anchors hidden in mission mode end the list.
+                if (anchorsContent.anchoredPosition.y < anchors[i].StartPosition.y || !anchors[i].gameObject.activeSelf) {
                     SetButtonImage(anchors[i - 1]);
                     return;
                 }

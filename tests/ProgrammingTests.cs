@@ -34,6 +34,17 @@ public class ProgrammingTests : AppTest
         Assert.DoesNotContain(draggable, d => d.draggedBlockID == BlockID.UnlockAlarm);
         Assert.Equal(new[] { false, true, false, false, false, false }, program.savedProgramContent.programs.Select(s => s.IsEnabled()));
         Assert.Null(GameObject.Find("Canvas/MenuScrollviews/SavedProgramsScrollview"));
+
+        // An anchor scrolls the palette to its group; a drag on the palette stops that scroll and moves it alone.
+        AnchorsController anchors = GameObject.Find("Canvas/Anchors").GetComponent<AnchorsController>();
+        EventSystem.current.SetSelectedGameObject(anchors.anchors[2].gameObject);
+        anchors.OnBlocksAnchorPressed();
+        EngineLoop.Step();
+        draggable[0].OnBeginDrag(new PointerEventData(EventSystem.current) { delta = new Vector2(0f, 10f) });
+        Vector2 dragged = anchors.anchorsContent.anchoredPosition + new Vector2(0f, 300f);
+        anchors.anchorsContent.anchoredPosition = dragged;
+        Run(1f);
+        Assert.Equal(dragged, anchors.anchorsContent.anchoredPosition);
     }
 
     [Fact]
