@@ -147,10 +147,12 @@ public class MissionsSceneController : PMSceneController
 	// Mission Instruction Button
 	public void OnMissionInstructionsButtonClicked()
 	{
+		// Enabling a closed window starts its hologram from OnEnable; only an open one is replayed
+		// here.
+		bool isWindowOpen = missionInstructionsWindow.activeInHierarchy;
 		missionInstructionsWindow.SetActive(true);
-		// Enabling the window also starts its hologram from OnEnable, so this call runs a second
-		// coroutine alongside it.
-		StartCoroutine(missionInstructionsWindow.GetComponent<MissionsInstructionsWindowController>().DisplayHologram());
+		if (isWindowOpen)
+			StartCoroutine(missionInstructionsWindow.GetComponent<MissionsInstructionsWindowController>().DisplayHologram());
 	}
 
 	// Called in an on click event

@@ -33,8 +33,8 @@ public class PMHelpOverlayController : MonoBehaviour {
   void Start() {
     if (MonoSingleton<GameManager>.Instance.isMissionMode) {
       missionInstructions.SetActive(true);
-      // In mission mode the back button label is replaced with this localization key string.
-      backButton.text = "MG_HELP_MENU";
+      // In mission mode the back button label is the localized menu text.
+      backButton.text = MonoSingleton<LocalizationManager>.Instance.GetLocalizedText("MG_HELP_MENU");
     }
   }
 

@@ -180,6 +180,12 @@ public abstract class AppTest : IDisposable
         help.savedPrograms = Child(help.gameObject, "SavedPrograms");
         help.save = Child(help.gameObject, "Save");
         help.openSavedPrograms = Child(help.gameObject, "OpenSavedPrograms");
+        help.missionInstructions = Child(help.gameObject, "MissionInstructions");
+        help.hint = Child(help.gameObject, "Hint");
+        Func<string, GameObject> callout = n => { GameObject c = Child(help.gameObject, n); Child(c, "Arrow"); Child(Child(c, "Label"), "Text", typeof(TextMeshProUGUI)); return c; };
+        help.instruction = callout("Instruction");
+        help.missionDetails = callout("MissionDetails");
+        help.backButton = Child(help.gameObject, "BackButton", typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
 
         MissionsInstructionsController hints = Child(canvas, "MissionInstructions", typeof(MissionsInstructionsController)).GetComponent<MissionsInstructionsController>();
         hints.gameObject.SetActive(false);
@@ -404,6 +410,8 @@ public abstract class AppTest : IDisposable
         group.SetActive(false);
         Child(Child(row, "Caption"), "Text", typeof(TextMeshProUGUI));
         Child(row, "Frame");
+        window.singleInstructionWidescreenPrefab = row;
+        window.instructionsIconWidescreenPrefab = window.instructionsIconPrefab;
 
         hints.tutorial1 = Tutorial(root, "Tutorial1", typeof(MissionsTutorial1), typeof(MissionsTutorial1FingerAnimation));
         hints.tutorial1b = Tutorial(root, "Tutorial1b", typeof(MissionsTutorial1), typeof(MissionsTutorial1bFingerAnimation));

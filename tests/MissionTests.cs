@@ -90,6 +90,12 @@ public class MissionTests : AppTest
         Assert.True(window.instructionsParent.activeSelf);
         Assert.Equal("More...", window.toggleButton.GetComponentInChildren<TextMeshProUGUI>().text);
 
+        // The help overlay of a mission labels its back button with the localized menu text.
+        PMSceneController scene = GameObject.Find("PMSceneController").GetComponent<PMSceneController>();
+        scene.OnHelpButtonPressed();
+        EngineLoop.Step();
+        Assert.Equal(Localized("MG_HELP_MENU"), scene.helpOverlay.GetComponent<PMHelpOverlayController>().backButton.text);
+
         // Mission 29 has no intro: no popup, no toggle; a Loop hint, two When hints and a text-only line for the block limit.
         OpenMission(29);
         Assert.Null(Object.FindObjectOfType<Mission1IntroductionPopupController>());
@@ -106,6 +112,22 @@ public class MissionTests : AppTest
         GameObject limit = rows.Find("Instruction3").gameObject;
         Assert.Equal("Use no more than 11 blocks.", Text(limit, "Caption/Text"));
         Assert.False(limit.transform.Find("Bullet").gameObject.activeSelf);
+
+        // On a widescreen, the instructions button reopens the closed window with its widescreen hologram alone.
+        Restart();
+        Screen.width = 1334;
+        Screen.height = 750;
+        Launch();
+        OpenMission(29);
+        window = Object.FindObjectOfType<MissionsInstructionsWindowController>();
+        window.holoImageDisplayWidescreen.GetComponent<Animator>().state = "HoloImageDisplayWidescreenDone";
+        Run(0.2f);
+        window.OnCloseButtonClicked();
+        window.gameObject.SetActive(false);
+        window.holoImageDisplayWidescreen.GetComponent<Animator>().state = "";
+        GameObject.Find("PMSceneController").GetComponent<PMSceneController>().OnMissionInstructionButtonPressed();
+        Assert.True(window.holoImageDisplayWidescreen.activeSelf);
+        Assert.False(window.holoImageDisplay.activeSelf);
     }
 
     [Fact]
