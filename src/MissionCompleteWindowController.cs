@@ -148,11 +148,10 @@ public class MissionCompleteWindowController : MonoBehaviour {
     private void ShowRewardImages() {
         if (MonoSingleton<GameManager>.Instance.GetMissionLevelData(currentMission).isMiniGame)
         {
-            // The new position is built from the scale, not the current position; with scale 1
-            // this puts the rewards at (1, -49, 1).
-            float xPos = rewardImages.transform.localScale.x;
-            float yPos = rewardImages.transform.localScale.y + -50f;
-            float zPos = rewardImages.transform.localScale.z;
+            // The rewards move 50 units down from where they are.
+            float xPos = rewardImages.transform.localPosition.x;
+            float yPos = rewardImages.transform.localPosition.y + -50f;
+            float zPos = rewardImages.transform.localPosition.z;
             rewardImages.transform.localPosition = new Vector3(xPos, yPos, zPos);
 
             // With the toy connected the button layout is left as it is.
@@ -172,7 +171,8 @@ public class MissionCompleteWindowController : MonoBehaviour {
             rewardImages.SetActive(true);
             replayButton.GetComponent<RectTransform>().localPosition = new Vector3(REPLAY_BTN_XPOS_WITH_REWARD, 0.0f, 0.0f);
             menuButton.SetActive(true);
-            plansButton.SetActive(true);
+            // missions below 5 keep the Plans button hidden
+            plansButton.SetActive(currentMission >= 5);
             nextButton.GetComponent<RectTransform>().localPosition = new Vector3(NEXT_BTN_XPOS_WITH_REWARD, 0.0f, 0.0f);
         }
     }
