@@ -14,7 +14,7 @@ public class BlockSequencePlayer
 		{
 			this._blockId = id;
 			this._sequenceType = sequenceType;
-			this._sequenceID = 0;
+			this._sequenceID = sequenceID;
 			this._pnum = BLECodes.PNum.P001_BabbleBack_009b;
 			this._isAudioPlaylist = false;
 			this._isEmpty = false;

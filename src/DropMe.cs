@@ -17,7 +17,7 @@ public class DropMe : MonoBehaviour, IDropHandler, IPointerEnterHandler, IPointe
 	// Sibling component can have the other Image
 	void Awake()
 	{ 
-		// Without an Image, enter and exit do nothing, but OnDrop still reads containerImage.
+		// Without an Image, enter, exit and drop do nothing.
 		containerImage = transform.GetComponent<Image>(); // the area i want to change color when i drag something on it
 	}
 
@@ -29,6 +29,9 @@ public class DropMe : MonoBehaviour, IDropHandler, IPointerEnterHandler, IPointe
 	
 	public void OnDrop(PointerEventData data)
 	{
+		if (containerImage == null)
+			return;
+		
 		containerImage.color = normalColor;	//change back
 		Sprite dropSprite = GetDropSprite(data);
 		if (dropSprite != null)

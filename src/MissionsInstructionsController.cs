@@ -146,6 +146,7 @@ public class MissionsInstructionsController : MonoBehaviour
 		{
 			if (GameManager.Instance.GetCurrentMission() == 1)
 			{
+				DisableAllTutorials();
 				tutorial1.SetActive(true);
 				tutorial2.SetActive(false);
 				tutorial3.SetActive(false);

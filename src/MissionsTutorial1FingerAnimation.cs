@@ -27,14 +27,17 @@ public class MissionsTutorial1FingerAnimation : MonoBehaviour {
 		contentScrollWindow.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0, 0, 0);
 
 		// Block buttons may not exist yet at enable time, so the lookup runs as a coroutine.
+		distance = 0;
 		StartCoroutine("FindObjects");
 	}
     
 	/// <summary>
-	/// Until FindObjects sets distance it stays 0, so fracJourney is infinite or NaN on those
-	/// frames.
+	/// Until FindObjects sets distance it stays 0, and the finger waits.
 	/// </summary>
 	void Update() {
+        if (distance == 0) {
+            return;
+        }
         if(isPausing == false) {
             // At 200 units per second, a 400-unit drag takes 2 seconds.
             float distanceCovered = (Time.time - startTime) * speed;

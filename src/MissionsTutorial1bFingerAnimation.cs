@@ -28,13 +28,16 @@ public class MissionsTutorial1bFingerAnimation : MonoBehaviour {
 
 		contentScrollWindow.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0, 0, 0);
 
+		distance = 0;
 		StartCoroutine("FindObjects");
 	}
     
 	// Update is called once per frame
 	void Update() {
-        // Distance is 0 until FindObjects finishes, so the first frames interpolate with an
-        // unbounded fraction.
+        // Distance is 0 until FindObjects finishes, and the finger waits.
+        if (distance == 0) {
+            return;
+        }
         if(isPausing == false) {
             float distanceCovered = (Time.time - startTime) * speed;
             float fracJourney = distanceCovered / distance;

@@ -80,7 +80,7 @@ public class MissionsTutorial2FingerAnimation : MonoBehaviour {
             gameObject.transform.position = Vector3.Lerp(startingPoint, endingPoint, fracJourney);
             float distanceFromEnding = Vector3.Distance(endingPoint, gameObject.transform.position);
 
-            if ((fracJourney > 0.1) && endingObject.activeSelf == false) {
+            if ((fracJourney > 0.1) && draggingIcon.activeSelf == false) {
                 draggingIcon.SetActive(true);
                 endingObject.SetActive(true);
             }

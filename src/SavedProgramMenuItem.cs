@@ -85,6 +85,8 @@ public class SavedProgramMenuItem : MonoBehaviour {
     /// delete.
     /// </summary>
     public void DeleteProgram() {
+        // A blink still running would enable the emptied slot again.
+        StopCoroutine("Blink");
         EnableItem(false);
 
         // delete saved program string in GameManager
