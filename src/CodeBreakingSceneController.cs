@@ -307,8 +307,9 @@ public class CodeBreakingSceneController : MonoBehaviour
     public void OnQuitPopupCancelButtonClicked()
     {
         MonoSingleton<GameManager>.Instance.PlayClip(navCloseSfx);
-        // Returns to selecting after the quit popup is dismissed.
-        codeBreakingState = CodeBreakingState.SELECTING_CODE;        
+        // Returns to selecting after the quit popup is dismissed, unless the dial is still running.
+        if (codeBreakingState != CodeBreakingState.SPINNING_DIAL)
+            codeBreakingState = CodeBreakingState.SELECTING_CODE;        
         isPaused = false;
         SetUiButtons(true);
         darkOverlay.SetActive(false);
@@ -398,8 +399,9 @@ public class CodeBreakingSceneController : MonoBehaviour
     {
         backButton.GetComponent<Button>().interactable = state;
 
-        // Enabling the buttons does not force Run on. It rechecks the guess instead.
-        if (state == true)
+        // Enabling the buttons does not force Run on. It rechecks the guess instead, and keeps Run
+        // off while the dial runs.
+        if (state == true && codeBreakingState != CodeBreakingState.SPINNING_DIAL)
         {
             EnableRunIfValid();
         }

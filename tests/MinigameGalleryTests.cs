@@ -80,7 +80,15 @@ public class MinigameGalleryTests : AppTest
         game.OnStartButtonClicked();
         for (int slot = 0; slot < 3; slot++) Choose(game, slot, wrong[slot]);
 
-        for (int left = 6; left > 0; left--)
+        // Back while the dial runs, then cancel: Run stays off until that guess is scored, once.
+        game.OnRunButtonClicked();
+        Run(0.2f);
+        game.OnBackButtonClicked();
+        game.OnQuitPopupCancelButtonClicked();
+        Assert.False(game.runButton.GetComponent<Button>().interactable);
+        TurnDial(game, pointer, false);
+        Assert.Equal(6, TriesLeft(game.lightBar_7));
+        for (int left = 5; left > 0; left--)
         {
             TurnDial(game, pointer);
             Assert.Equal(left, TriesLeft(game.lightBar_7));
@@ -335,13 +343,13 @@ public class MinigameGalleryTests : AppTest
     }
 
     /// <summary>
-    /// Taps Run and turns frames until the guess is scored. The pointer sits 2 degrees left of the
+    /// Taps Run (unless it was tapped already) and turns frames until the guess is scored. The pointer sits 2 degrees left of the
     /// dial's top, midway between 4 and 5 at rest; a number (24 degrees from the next) enters it
     /// while it is less than 12 degrees away, and the pointer reports it.
     /// </summary>
-    static void TurnDial(CodeBreakingSceneController game, CodeBreakingDialPointer pointer)
+    static void TurnDial(CodeBreakingSceneController game, CodeBreakingDialPointer pointer, bool tapRun = true)
     {
-        game.OnRunButtonClicked();
+        if (tapRun) game.OnRunButtonClicked();
         string inside = null;
         for (int frame = 0; frame < 3000; frame++)
         {
