@@ -574,9 +574,9 @@ public class GameManager : MonoSingleton<GameManager> {
 		firstDateTimePlayed = new DateTime ();		
 		firstDateTimePlayed = DateTime.Now;
 		
-		// Stored with the current culture's default format; RestoreFirstTimePlayed expects
-		// month/day/year hour:min:sec order.
-		PlayerPrefs.SetString (PP_FirstDateTimePlayed, firstDateTimePlayed.ToString ());
+		// Stored in the invariant culture's format, month/day/year hour:min:sec on a 24-hour
+		// clock, the order RestoreFirstTimePlayed expects whatever the device's culture.
+		PlayerPrefs.SetString (PP_FirstDateTimePlayed, firstDateTimePlayed.ToString (System.Globalization.CultureInfo.InvariantCulture));
 		
 		// Sets nothing on a fresh device, since the stored default of 0 is not exceeded.
 		SetLastMissionCompleted (0);
@@ -628,7 +628,7 @@ public class GameManager : MonoSingleton<GameManager> {
 		// Restore first time played player pref variable
 		try {
 			// Splitting on '/', space and ':' turns "3/14/2017 5:09:26 PM" into month, day, year,
-			// hour, minute, second; the AM/PM part is ignored.
+			// hour, minute, second and the AM/PM part that a 12-hour time stored earlier carries.
 			char[] separators = new char[] {'/', ' ', ':'};
 			string firstDateTimePlayedString = PlayerPrefs.GetString (PP_FirstDateTimePlayed);
 			string[] parsedFirstDateTime = new string[6];
@@ -639,6 +639,8 @@ public class GameManager : MonoSingleton<GameManager> {
 			int day = Convert.ToInt32 (parsedFirstDateTime [1]);
 			int year = Convert.ToInt32 (parsedFirstDateTime [2]);
 			int hour = Convert.ToInt32 (parsedFirstDateTime [3]);
+			if (parsedFirstDateTime.Length > 6)
+				hour = hour % 12 + (parsedFirstDateTime [6] == "PM" ? 12 : 0);
 			int min = Convert.ToInt32 (parsedFirstDateTime [4]);
 			int sec = Convert.ToInt32 (parsedFirstDateTime [5]);
 			

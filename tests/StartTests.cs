@@ -7,7 +7,11 @@ public class StartTests : AppTest
     [Fact]
     public void FirstStartThenReturningUserWithStoredLanguage()
     {
+        // A device culture that writes dates day-first.
+        System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
         GameManager game = Launch();
+        System.DateTime firstPlayed = game.firstDateTimePlayed;
         Assert.Equal(1.22f, PlayerPrefs.GetFloat("AppVersion"));
         Assert.True(PlayerPrefs.HasKey("FirstUseOnDevice"));
         Assert.Equal("english", game.GetAppLanguage());
@@ -29,6 +33,8 @@ public class StartTests : AppTest
         Assert.True(game.GetBlockInfo(BlockID.ExpLightFlash).isAvailable);
         Assert.False(game.GetBlockInfo(BlockID.Delay).isAvailable);
         Assert.Equal(0f, AudioListener.volume);
+        Assert.Equal(firstPlayed.AddTicks(-(firstPlayed.Ticks % System.TimeSpan.TicksPerSecond)), game.firstDateTimePlayed);
+        System.Globalization.CultureInfo.CurrentCulture = culture;
     }
 
     [Fact]
