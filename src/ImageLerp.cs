@@ -85,13 +85,15 @@ public class ImageLerp : MonoBehaviour
 
 
     /// <summary>
-    /// Starts from the fully expanded state regardless of the current one.
+    /// Starts from where the image is now; a resize still running is stopped first.
     /// </summary>
     public void Shrink()
     {
+        StopCoroutine("ResizeChar");
+
         // set points and size
-        this.currentPoint = this.endingPoint;
-        this.currentSize = this.endingSize;
+        this.currentPoint = this.gameObject.GetComponent<RectTransform>().localPosition;
+        this.currentSize = this.gameObject.GetComponent<RectTransform>().sizeDelta;
 
         this.targetPoint = this.startingPoint;
         this.targetSize = this.startingSize;
@@ -114,14 +116,15 @@ public class ImageLerp : MonoBehaviour
             yield return new WaitForSeconds(this.periodDelta);
 
             
-            // Adding deltas rather than setting final values means a second resize started mid-way
-            // can overshoot the targets.
             this.gameObject.GetComponent<RectTransform>().localPosition += positionDelta;
             this.gameObject.GetComponent<RectTransform>().sizeDelta += scaleDelta; // actually resize it
         }
+        // the summed steps can drift by rounding, so the image ends exactly on its targets
+        this.gameObject.GetComponent<RectTransform>().localPosition = this.targetPoint;
+        this.gameObject.GetComponent<RectTransform>().sizeDelta = this.targetSize;
 
         // stop listening to event handler, only after it's done shrinking
-        if(this.gameObject.GetComponent<RectTransform>().localPosition == this.startingPoint)
+        if(this.targetSize == this.startingSize)
         {
             Debug.Log("stop listening to event");
             // A new delegate over the same method and target removes the one added in Expand.

@@ -201,7 +201,7 @@ public class MinigameGalleryTests : AppTest
         {
             l.gameObject.AddComponent<Image>().enabled = false;
             l.gameObject.AddComponent<Button>();
-            l.transform.localPosition = new Vector3(200f, 100f, 0f);
+            l.transform.localPosition = new Vector3(1234.567f, 987.654f, 0f);
             l.gallerySceneController = gallery.gameObject;
         });
         RectTransform rect = (RectTransform)finn.transform;
@@ -219,7 +219,7 @@ public class MinigameGalleryTests : AppTest
         Run(0.5f);
         ToyEndsResponse(BLECodes.Finn_GalleryResponses);
         Run(1f);
-        Assert.Equal(new Vector3(200f, 100f, 0f), rect.localPosition);
+        Assert.Equal(new Vector3(1234.567f, 987.654f, 0f), rect.localPosition);
         Assert.Equal(new Vector2(100f, 100f), rect.sizeDelta);
         Assert.True(gallery.title.activeSelf);
         Assert.All(UnityEngine.Object.FindObjectsOfType<Button>(), b => Assert.True(b.interactable));
