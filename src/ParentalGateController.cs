@@ -120,10 +120,10 @@ public class ParentalGateController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Clears the privacy-policy flag, so the next gate opened without it set leads to the other
-	/// website.
+	/// Clears the privacy-policy flag when the gate closes, so the next gate opened without it set
+	/// leads to the other website.
 	/// </summary>
-	void OnDestroy()
+	void OnDisable()
 	{
 		ResetDisplay();
 		if (GameManager.Instance.doOpenPrivacyPolicyWebsite) {

@@ -269,7 +269,6 @@ public class SettingsSceneController : MonoBehaviour {
 		settingsMain.SetActive(false);
 
 		// Display Parental Gate.
-		GameManager.Instance.doOpenPrivacyPolicyWebsite = false;
 		parentalGate.SetActive(true);
 		Analytics.Instance.TagEvent(AnalyticsEvent.ralrelia_site_selected);
 	}

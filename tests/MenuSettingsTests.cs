@@ -333,6 +333,7 @@ public class MenuSettingsTests : AppTest
         settings.settingsPrivacyPolicy.GetComponent<SettingsPrivacyPolicyController>().OnMoreButtonClicked();
         gate.OnCancelClicked();
         Run(0.1f);
+        Assert.False(gate.darkOverlay.activeSelf);
         settings.OnBackButtonClicked();
         Assert.True(settings.settingsMain.activeSelf);
 
