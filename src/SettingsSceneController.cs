@@ -348,6 +348,8 @@ public class SettingsSceneController : MonoBehaviour {
 		GameManager.Instance.PlayClip(buttonPressSfx);
 		HighlightFaqButton();
 		Canvas.ForceUpdateCanvases();
+		// No scroll follows to enable the buttons again.
+		EnableHelpButtons();
 	}
 
 	public void OnResetButtonClicked() {
@@ -649,6 +651,11 @@ public class SettingsSceneController : MonoBehaviour {
 		helpButton.colors = cb;
 
 		helpButton = settingsHelpAboutButton.GetComponent<Button>();
+		cb = helpButton.colors;
+		cb.normalColor = Constants.UNSELECTED_DARK_FILL;
+		helpButton.colors = cb;
+
+		helpButton = settingsHelpFaqButton.GetComponent<Button>();
 		cb = helpButton.colors;
 		cb.normalColor = Constants.UNSELECTED_DARK_FILL;
 		helpButton.colors = cb;

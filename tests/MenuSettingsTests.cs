@@ -422,5 +422,11 @@ public class MenuSettingsTests : AppTest
         EngineLoop.Send(collider, "OnTriggerEnter2D", GameObject.Find("Section0").GetComponent<Collider2D>());
         Assert.Equal(Constants.HIGHLIGHT_BLUE_FILL, troubleshooting.colors.normalColor);
         Assert.Equal(Constants.UNSELECTED_DARK_FILL, about.colors.normalColor);
+
+        // FAQ leaves the help buttons and the scroll view usable.
+        settings.OnFaqButtonClicked();
+        Run(0.2f);
+        Assert.True(about.interactable);
+        Assert.True(settings.settingsTroubleshootingText.GetComponent<ScrollRect>().enabled);
     }
 }
