@@ -173,7 +173,9 @@ public class BLEManager : MonoSingleton<BLEManager>
        
         }, (error) => {
 			BluetoothLEHardwareInterface.Log("Error during initialize: "+ error);
-				
+
+            if (ErrorStartingBLECallback != null)
+                ErrorStartingBLECallback();
         });
     }
 
@@ -486,7 +488,13 @@ public class BLEManager : MonoSingleton<BLEManager>
                     BluetoothLEHardwareInterface.Log ("Head moved to RIGHT position");
                     break;
             }
+            if (OnHeadPositionChange != null)
+                OnHeadPositionChange (head);
         }
+
+        if (camPosition != rawData2CamGreyCode (_previousRawInputData))
+            if (OnCamChange != null)
+                OnCamChange (camPosition);
 
         // Stored only after all comparisons, so each event fires on the change from the previous
         // packet. The public getters for head and cam read this value.

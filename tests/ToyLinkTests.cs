@@ -74,7 +74,7 @@ public class ToyLinkTests : AppTest
     }
 
     [Fact]
-    public void InputPacketsRaiseButtonAndDialOnChangeAndSetHeadAndCam()
+    public void InputPacketsRaiseButtonDialHeadAndCamOnChange()
     {
         Launch();
         BLEManager ble = BLEManager.Instance;
@@ -82,6 +82,10 @@ public class ToyLinkTests : AppTest
         List<BLEManager.TOY_DIAL_POSITION> dial = new List<BLEManager.TOY_DIAL_POSITION>();
         ble.OnButtonStateChange += button.Add;
         ble.OnDialPositionChange += dial.Add;
+        List<BLECodes.HeadPositions> head = new List<BLECodes.HeadPositions>();
+        List<byte> cam = new List<byte>();
+        ble.OnHeadPositionChange += head.Add;
+        ble.OnCamChange += cam.Add;
 
         // 0x20 and a LE word: bit 0 button, bits 1-2 dial (2 left), 3-6 cam grey code (10 drive), 7-8 head (1 left).
         ToySends(0x20, 0xD5, 0x00);
@@ -96,6 +100,8 @@ public class ToyLinkTests : AppTest
         Assert.Equal(BLEManager.TOY_DIAL_POSITION.DIAL_POSITION_CENTER, dial.Last());
         Assert.Equal(BLECodes.HeadPositions.CENTER, ble.GetHeadPosition());
         Assert.Equal(BLECodes.MajorCamPosition.CAM1_HEAD, ble.GetMajorCamPosition());
+        Assert.Equal(new[] { BLECodes.HeadPositions.LEFT, BLECodes.HeadPositions.CENTER }, head);
+        Assert.Equal(new byte[] { 10, 0 }, cam);
     }
 
     [Fact]
