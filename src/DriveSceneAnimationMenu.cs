@@ -27,7 +27,7 @@ public class DriveSceneAnimationMenu : MonoBehaviour {
 
 	/// <summary>
 	/// Slides the menu by 65 units per 0.4453 of aspect ratio below 1.7787; at 1.3333 the shift is
-	/// about -65, so x moves by +65.
+	/// about +65, so x moves by -65, the other way from DriveSceneR2D2.
 	/// </summary>
 	void repositionOnSquareScreens ()
 	{

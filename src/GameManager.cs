@@ -495,7 +495,9 @@ public class GameManager : MonoSingleton<GameManager> {
 		LoadUserPrograms();
 		
 		// get the screen size
-		screenSize = CalculateScreenSize();
+		// An unknown dpi of 0 keeps the default size.
+		if (Screen.dpi > 0)
+			screenSize = CalculateScreenSize();
 		
 		// get the aspect ratio
 		aspectRatio = (float) (Screen.width*1.0) / (float) (Screen.height*1.0);

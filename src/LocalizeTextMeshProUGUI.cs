@@ -54,7 +54,7 @@ public class LocalizeTextMeshProUGUI : MonoBehaviour {
     /// Swaps the font even for default-font languages. It skips the bullet and scene edits that
     /// Start applies.
     /// </summary>
-    public void UpdateText() {
+    public virtual void UpdateText() {
         if (stringID != string.Empty) {
             Debug.Log("stringID : " + stringID);
             tmproUGUI.font = MonoSingleton<LocalizationManager>.Instance.GetCurrentTMProFont();

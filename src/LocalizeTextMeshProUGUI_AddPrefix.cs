@@ -20,4 +20,13 @@ public class LocalizeTextMeshProUGUI_AddPrefix : LocalizeTextMeshProUGUI {
             tmproUGUI.fontMaterial = (Material)Resources.Load("Fonts/NotoSansCJK-Regular SDF GLOW BOLD");
         }
     }
+
+    /// <summary>
+    /// A language change keeps the prefix and suffix around the new translation.
+    /// </summary>
+    public override void UpdateText() {
+        base.UpdateText();
+        if (stringID != string.Empty)
+            tmproUGUI.text = prefix + tmproUGUI.text + suffix;
+    }
 }
