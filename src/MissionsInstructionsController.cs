@@ -148,8 +148,6 @@ public class MissionsInstructionsController : MonoBehaviour
 			{
 				DisableAllTutorials();
 				tutorial1.SetActive(true);
-				tutorial2.SetActive(false);
-				tutorial3.SetActive(false);
 			}
 		}
 	}

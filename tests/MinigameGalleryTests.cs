@@ -343,9 +343,10 @@ public class MinigameGalleryTests : AppTest
     }
 
     /// <summary>
-    /// Taps Run (unless it was tapped already) and turns frames until the guess is scored. The pointer sits 2 degrees left of the
-    /// dial's top, midway between 4 and 5 at rest; a number (24 degrees from the next) enters it
-    /// while it is less than 12 degrees away, and the pointer reports it.
+    /// Taps Run (unless it was tapped already) and turns frames until the guess is scored. The
+    /// pointer sits 2 degrees left of the dial's top, midway between 4 and 5 at rest; a number (24
+    /// degrees from the next) enters it while it is less than 12 degrees away, and the pointer
+    /// reports it.
     /// </summary>
     static void TurnDial(CodeBreakingSceneController game, CodeBreakingDialPointer pointer, bool tapRun = true)
     {
