@@ -338,30 +338,30 @@ public class BLEManager : MonoSingleton<BLEManager>
         if (data.Length < 1)
             return;
 
-        switch (data[0]) {
-            case 16:
+        switch ((BLECodes.toy2AppOpcodes)data[0]) {
+            case BLECodes.toy2AppOpcodes.PLAYLIST_ENDED:
                 processPlaylistEndMessage(data);
                 LogDataRecieved("Toy Rx: ", data);
                 break;
-            case 23:
+            case BLECodes.toy2AppOpcodes.SEQUENCE_LIST_ENDED:
                 processSequenceEndMessage(data);
                 LogDataRecieved("Toy Rx: ", data);
                 break;
-            case 32:
+            case BLECodes.toy2AppOpcodes.SEND_INPUT_STATE:
                 // data[0] is message-type, the rest is the rawValue as ushort
                 if (data.Length >= 3)
                     processToyInput((ushort) readLEValue(data, 1, 2));
                 LogDataRecieved("Toy Rx: ", data);
                 break;
-			case 96:
-			case 97:
-			case 98:
+			case BLECodes.toy2AppOpcodes.SEND_DEBUG_STRING:
+			case BLECodes.toy2AppOpcodes.SEND_LOG_STRING:
+			case BLECodes.toy2AppOpcodes.SEND_ERROR_STRING:
 				BluetoothLEHardwareInterface.Log (GetMessageString(data));
 				break;
-            case 22:
+            case BLECodes.toy2AppOpcodes.IR_DISTANCE:
                 processIrData(data);
                 break;
-            case 27:
+            case BLECodes.toy2AppOpcodes.MIC_EVENT:
                 processMicEvent(data);
                 break;
             default:
@@ -594,7 +594,7 @@ public class BLEManager : MonoSingleton<BLEManager>
 
     public bool StartSequence (BLECodes.SequenceType type, ushort index) {//sequence
 		byte[] data = new byte[4];
-        data[0] = 23;
+        data[0] = (byte) BLECodes.App2ToyOpcodes.PLAY_SEQUENCE;
         data[1] = (byte) type;
         // The index is sent little-endian to match readLEValue on receive. For example, index
         // 0x0102 is sent as bytes 0x02, 0x01.
@@ -613,7 +613,7 @@ public class BLEManager : MonoSingleton<BLEManager>
 
         byte[] data = new byte[3];
         short x = (short)playlistIndex;
-        data[0] = 16;
+        data[0] = (byte) BLECodes.App2ToyOpcodes.PLAY_AUDIO_SEQUENCE;
         data[1] = (byte) (x & 0xff);
         data[2] = (byte) ((x >> 8) & 0xff);
         
@@ -622,7 +622,7 @@ public class BLEManager : MonoSingleton<BLEManager>
     
     public void StopSequencesWithFlags(byte flags) {
         byte[] data = new byte[2];
-        data[0] = 24;
+        data[0] = (byte) BLECodes.App2ToyOpcodes.STOP_SEQUENCE;
         // For example, flags 0xFF are sent as 0x3F.
         data[1] = (byte) (flags & 0x3F); // BLE interface only wants bits 0-5 of flags
         SendData2Toy(data);
@@ -630,14 +630,14 @@ public class BLEManager : MonoSingleton<BLEManager>
     
     public void SetHeadPosition(BLECodes.HeadPositions position) {
         byte[] data = new byte[2];
-        data[0] = 19;
+        data[0] = (byte) BLECodes.App2ToyOpcodes.HEAD_GOTO_POSITION;
         data[1] = (byte) position;
         SendData2Toy(data);
     }
 
     public void SetCamPosition(BLECodes.MajorCamPosition majorPosition) {
         byte[] data = new byte[3];
-        data[0] = 18;
+        data[0] = (byte) BLECodes.App2ToyOpcodes.MOTOR1_GOTO_POSITION;
         data[1] = 2; // minor_value
         data[2] = (byte) majorPosition;
         SendData2Toy(data);
@@ -645,7 +645,7 @@ public class BLEManager : MonoSingleton<BLEManager>
     
     public void StartMotor2WithDirection(BLECodes.MotorDirection direction) {
         byte[] data = new byte[2];
-        data[0] = 20;
+        data[0] = (byte) BLECodes.App2ToyOpcodes.MOTOR2_RUN;
         data[1] = (byte) direction;
         SendData2Toy(data);
     }
@@ -666,7 +666,7 @@ public class BLEManager : MonoSingleton<BLEManager>
     
     public void SetLEDDuties (float redPercentOn, float bluePercentOn) {
         byte[] data = new byte[3];
-        data[0] = 21;
+        data[0] = (byte) BLECodes.App2ToyOpcodes.LED_DUTY;
         // Clamped to 0..1 and scaled to a byte, so 0.5 gives 127 (truncated) and 1.5 gives 255.
         data[1] = (byte) (255 * Mathf.Clamp01(redPercentOn));
         data[2] = (byte) (255 * Mathf.Clamp01(bluePercentOn));

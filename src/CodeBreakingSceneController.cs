@@ -542,7 +542,7 @@ public class CodeBreakingSceneController : MonoBehaviour
                 yield return new WaitForSeconds(0.05f);
             }
             ProcessGuessedDigit(i);
-            yield return new WaitForSeconds(0.5f);
+            yield return new WaitForSeconds(SEC_WAIT_ON_DIGIT);
         }
 
         StartCoroutine(R2D2ArmAnimation(R2D2_Animation.RETRACT));

@@ -131,7 +131,7 @@ public class KnobSfxManager : MonoSingleton<KnobSfxManager> {
             if (BtnDownDuration > LongPressDuration && !IsShuttingDown)
             {
                 Debug.Log(string.Format("Knob long-press shutdown initiated"));
-                BLEManager.Instance.StartSequence(BLECodes.SequenceType.HIGH_LEVEL, 391);
+                BLEManager.Instance.StartSequence(BLECodes.SequenceType.HIGH_LEVEL, (ushort)BLECodes.HLSequence.eHL_Going_To_Sleep_1);
                 BLEManager.Instance.PowerDownToy();
                 IsShuttingDown = true;
                 // Clearing BtnDown stops further timing until the next press.

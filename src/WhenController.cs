@@ -156,7 +156,7 @@ public class WhenController : BlockController {
     public void InterruptReceived() {
         Debug.Log("Stopping any running sequences.");
         // stop any running sequence/song/dance in channel 1 (banks 1-6)
-        MonoSingleton<BLEManager>.Instance.StopSequencesWithFlags(0b111111);
+        MonoSingleton<BLEManager>.Instance.StopSequencesWithFlags((int)StateFlags.USER_PROGRAM);
 
         // restore colors which might have been changed by sequences
         MonoSingleton<BLEManager>.Instance.SetLEDColor(programController.ledColor);
