@@ -563,7 +563,7 @@ public class SettingsSceneController : MonoBehaviour {
 			languageMenuItem[i].transform.localPosition = new Vector3(0, diff, 0);
 			languageMenuItem[i].transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
 			switch (i) {
-			case (int)SettingsLanguageMenuItem.English:
+			case 0:
 				languageMenuItem[i].name = "DANSK";
 				break;
 			case 1:
@@ -610,37 +610,37 @@ public class SettingsSceneController : MonoBehaviour {
 				// Non-Latin names are shown in a different child text (children 1 to 5), likely
 				// because each uses its own font asset; child 0 is still given the name below, but
 				// it is hidden.
-				languageMenuItem[i].transform.GetChild(0).gameObject.SetActive(false);
-				languageMenuItem[i].transform.GetChild(1).gameObject.SetActive(true);
-				languageMenuItem[i].transform.GetChild(1).GetComponent<TextMeshProUGUI>().text = languageMenuItem[i].name;
+				languageMenuItem[i].transform.GetChild((int)SettingsLanguageMenuItem.English).gameObject.SetActive(false);
+				languageMenuItem[i].transform.GetChild((int)SettingsLanguageMenuItem.Cyrillic).gameObject.SetActive(true);
+				languageMenuItem[i].transform.GetChild((int)SettingsLanguageMenuItem.Cyrillic).GetComponent<TextMeshProUGUI>().text = languageMenuItem[i].name;
 				break;
 			case 15:
 				languageMenuItem[i].name = "한국어";
-				languageMenuItem[i].transform.GetChild(0).gameObject.SetActive(false);
-				languageMenuItem[i].transform.GetChild(2).gameObject.SetActive(true);
-				languageMenuItem[i].transform.GetChild(2).GetComponent<TextMeshProUGUI>().text = languageMenuItem[i].name;
+				languageMenuItem[i].transform.GetChild((int)SettingsLanguageMenuItem.English).gameObject.SetActive(false);
+				languageMenuItem[i].transform.GetChild((int)SettingsLanguageMenuItem.Korean).gameObject.SetActive(true);
+				languageMenuItem[i].transform.GetChild((int)SettingsLanguageMenuItem.Korean).GetComponent<TextMeshProUGUI>().text = languageMenuItem[i].name;
 				break;
 			case 16:
 				languageMenuItem[i].name = "中文(简体)";
-				languageMenuItem[i].transform.GetChild(0).gameObject.SetActive(false);
-				languageMenuItem[i].transform.GetChild(3).gameObject.SetActive(true);
-				languageMenuItem[i].transform.GetChild(3).GetComponent<TextMeshProUGUI>().text = languageMenuItem[i].name;
+				languageMenuItem[i].transform.GetChild((int)SettingsLanguageMenuItem.English).gameObject.SetActive(false);
+				languageMenuItem[i].transform.GetChild((int)SettingsLanguageMenuItem.ChineseSimplified).gameObject.SetActive(true);
+				languageMenuItem[i].transform.GetChild((int)SettingsLanguageMenuItem.ChineseSimplified).GetComponent<TextMeshProUGUI>().text = languageMenuItem[i].name;
 				break;
 			case 17:
 				languageMenuItem[i].name = "中文(繁體)";
-				languageMenuItem[i].transform.GetChild(0).gameObject.SetActive(false);
-				languageMenuItem[i].transform.GetChild(4).gameObject.SetActive(true);
-				languageMenuItem[i].transform.GetChild(4).GetComponent<TextMeshProUGUI>().text = languageMenuItem[i].name;
+				languageMenuItem[i].transform.GetChild((int)SettingsLanguageMenuItem.English).gameObject.SetActive(false);
+				languageMenuItem[i].transform.GetChild((int)SettingsLanguageMenuItem.ChineseTraditional).gameObject.SetActive(true);
+				languageMenuItem[i].transform.GetChild((int)SettingsLanguageMenuItem.ChineseTraditional).GetComponent<TextMeshProUGUI>().text = languageMenuItem[i].name;
 				break;
 			case 18:
 				languageMenuItem[i].name = "日本語";
-				languageMenuItem[i].transform.GetChild(0).gameObject.SetActive(false);
-				languageMenuItem[i].transform.GetChild(5).gameObject.SetActive(true);
-				languageMenuItem[i].transform.GetChild(5).GetComponent<TextMeshProUGUI>().text = languageMenuItem[i].name;
+				languageMenuItem[i].transform.GetChild((int)SettingsLanguageMenuItem.English).gameObject.SetActive(false);
+				languageMenuItem[i].transform.GetChild((int)SettingsLanguageMenuItem.Japanese).gameObject.SetActive(true);
+				languageMenuItem[i].transform.GetChild((int)SettingsLanguageMenuItem.Japanese).GetComponent<TextMeshProUGUI>().text = languageMenuItem[i].name;
 				break;
 			}
 			// Set name in English.
-			languageMenuItem[i].transform.GetChild(0).GetComponent<TextMeshProUGUI>().text = languageMenuItem[i].name;
+			languageMenuItem[i].transform.GetChild((int)SettingsLanguageMenuItem.English).GetComponent<TextMeshProUGUI>().text = languageMenuItem[i].name;
 		}
 	}
 
