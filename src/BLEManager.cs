@@ -775,10 +775,7 @@ public class BLEManager : MonoSingleton<BLEManager>
             PlayerPrefs.SetString("ToyConnectedFirstTime", "YES");
             PlayerPrefs.Save();
 
-            DateTime now = new DateTime();
-            now = DateTime.Now;
-
-            TimeSpan difference = now - MonoSingleton<GameManager>.Instance.firstDateTimePlayed;
+            TimeSpan difference = DateTime.Now - MonoSingleton<GameManager>.Instance.firstDateTimePlayed;
 
             // The elapsed time since first play is bucketed by the first upper bound it falls
             // under. For example, 10 minutes gives five_to_thirty_mins. A year or more tags

@@ -466,7 +466,7 @@ public class GameManager : MonoSingleton<GameManager> {
 		GameObject BackgroundMusicPlayer = new GameObject("BackgroundMusicPlayer");
 		BackgroundMusicPlayer.gameObject.AddComponent<AudioSource>();
 		BackgroundMusicPlayer.transform.SetParent(transform);
-		backgroundMusicPlayer = (AudioSource) BackgroundMusicPlayer.GetComponent<AudioSource>();
+		backgroundMusicPlayer = BackgroundMusicPlayer.GetComponent<AudioSource>();
 		// Music is kept quiet relative to the one-shot effects, which play at full volume.
 		backgroundMusicPlayer.volume = 0.1f;
 

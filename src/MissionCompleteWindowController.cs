@@ -57,7 +57,7 @@ public class MissionCompleteWindowController : MonoBehaviour {
 
             // Maps the mission to its reward piece index by integer division. For example, with 20
             // missions and 5 pieces the step is 4, so mission 9 gives piece 2.
-            int mdsId = (int)currentMission / (int)(Constants.NUM_MISSIONS / Constants.NUM_DEATH_STAR_PIECES);
+            int mdsId = currentMission / (Constants.NUM_MISSIONS / Constants.NUM_DEATH_STAR_PIECES);
             string deathStarString = MonoSingleton<LocalizationManager>.Instance.GetLocalizedText("MISS_DS_ACQUIRED") + " " + MonoSingleton<LocalizationManager>.Instance.GetLocalizedText("MISS_DS_ACQUIRED" + mdsId);
             deathStarText.GetComponent<TextMeshProUGUI>().text = deathStarString;
 

@@ -419,7 +419,7 @@ public class MissionsInstructionsWindowController : MonoBehaviour
 				{	
 					// Enum.Parse throws if the prefix before the comma is not a BlockID name, and
 					// hint creation stops at that row.
-					iconsBlockID = (BlockID)(int)System.Enum.Parse(typeof(BlockID), currentIconID.Substring(0, currentIconID.IndexOf(',')));
+					iconsBlockID = (BlockID)System.Enum.Parse(typeof(BlockID), currentIconID.Substring(0, currentIconID.IndexOf(',')));
 					iconsBlockProperties = GameManager.Instance.GetBlockInfo(iconsBlockID);
 					
 					rowOfInstructionTransform.GetComponent<Image>().enabled = true;
@@ -480,7 +480,7 @@ public class MissionsInstructionsWindowController : MonoBehaviour
 						// An icon written as "ID:text" shows that text beside the block; a plain
 						// "ID" shows none.
 						currentIconProperties		= currentGroupIcons[q].Split(new char[] {':'});	
-						iconsBlockID				= (BlockID)(int)System.Enum.Parse(typeof(BlockID), currentIconProperties[0]);
+						iconsBlockID				= (BlockID)System.Enum.Parse(typeof(BlockID), currentIconProperties[0]);
 						iconsBlockProperties		= GameManager.Instance.GetBlockInfo(iconsBlockID);
 
 						instructionIconGO.transform.SetParent(iconsContainer.transform);

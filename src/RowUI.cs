@@ -171,7 +171,7 @@ public class RowUI : MonoBehaviour, IDropHandler, IPointerEnterHandler, IPointer
 		}
 
 
-		BlockController blockController = (BlockController)go.transform.GetComponent<BlockController>();
+		BlockController blockController = go.transform.GetComponent<BlockController>();
 		blockController.SetBlockID(blockID);
 		blockController.SetActionImage(dropSprite);
 
