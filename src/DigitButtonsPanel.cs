@@ -125,10 +125,10 @@ public class DigitButtonsPanel : MonoBehaviour
     {
         GameManager.Instance.PlayButtonSfx();
         // The chosen digit is the text of the label that was clicked.
-        string button = EventSystem.current.currentSelectedGameObject.transform.GetComponent<TMPro.TextMeshProUGUI>().text;
+        string digit = EventSystem.current.currentSelectedGameObject.transform.GetComponent<TMPro.TextMeshProUGUI>().text;
         // Uses the button stored by ShowDigitsSelectionPopup, so this must not run before the
         // popup has been shown.
-        digitButton.transform.parent.GetComponent<BlockController>().SetDigit(button);
+        digitButton.transform.parent.GetComponent<BlockController>().SetDigit(digit);
         HideDigitsSelectionPopup();
     }
 }

@@ -50,7 +50,7 @@ public class MissionTutorial2FingerAnimation : MonoBehaviour {
 			// zero distance divides by zero.
 			float fracJourney = ((Time.time - startTime) * speed) / distance;
 			gameObject.transform.position = Vector3.Lerp (startingPoint, endingPoint, fracJourney);
-			float result = Vector3.Distance (endingPoint, gameObject.transform.position);
+			float distanceFromEnding = Vector3.Distance (endingPoint, gameObject.transform.position);
 			
 			// Reveals the dragged icon and target once a tenth of the trip is done, so the start
 			// looks like a pickup.
@@ -61,7 +61,7 @@ public class MissionTutorial2FingerAnimation : MonoBehaviour {
 			
 			// Lerp clamps at the end point, so this threshold is always reached even if a frame
 			// overshoots.
-			if (result < 5) {
+			if (distanceFromEnding < 5) {
 				isPausing = true;
 				startTime = Time.time;
 			}

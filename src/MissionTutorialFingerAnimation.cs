@@ -52,14 +52,14 @@ public class MissionTutorialFingerAnimation : MonoBehaviour {
 			// clamps past 1.
 			float fracJourney = ((Time.time - startTime) * speed) / distance;
 			gameObject.transform.position = Vector3.Lerp (startingPoint, endingPoint, fracJourney);
-			float result = Vector3.Distance (endingPoint, gameObject.transform.position);
+			float distanceFromEnding = Vector3.Distance (endingPoint, gameObject.transform.position);
 			
 			if (fracJourney > 0.1f && !endingObject.activeSelf) {
 				draggingIcon.SetActive(true);
 				endingObject.SetActive(true);
 			}
 			
-			if (result < 5) {
+			if (distanceFromEnding < 5) {
 				isPausing = true;
 				startTime = Time.time;
 			}

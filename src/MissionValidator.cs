@@ -747,22 +747,22 @@ public class MissionValidator {
 		// Interrupt Checking
 		if(failureMode == MissionFailureModes.SUCCESS_NO_ERROR_FOUND && MissionList[missionIdx].interruptRows != null)
         {
-			Dictionary<BlockID, bool> interrupsFoundMissingRows = new Dictionary<BlockID, bool>();
+			Dictionary<BlockID, bool> interruptsFound = new Dictionary<BlockID, bool>();
 			MissionBlockData[][] interruptMissionCriteria;
 			BlockID foundBlockID;
-			interrupsFoundMissingRows.Clear();
+			interruptsFound.Clear();
 			foreach (GameObject interrupt in interrupts)
             {
 				// The handler's When block sits on a child of the interrupt object.
 				WhenController interruptController = interrupt.transform.GetComponentInChildren<WhenController>();
 				foundBlockID = interruptController.blockID;
 				// A second handler of the same type is extraneous.
-				if (interrupsFoundMissingRows.ContainsKey(foundBlockID) && failureMode == MissionFailureModes.SUCCESS_NO_ERROR_FOUND)
+				if (interruptsFound.ContainsKey(foundBlockID) && failureMode == MissionFailureModes.SUCCESS_NO_ERROR_FOUND)
 				{
 					failureMode = MissionFailureModes.EXTRANEOUS_BLOCKS_USED;
 					failureBlock = foundBlockID;
 				}
-				interrupsFoundMissingRows[foundBlockID] = false;
+				interruptsFound[foundBlockID] = false;
 				Debug.Log("Found interrupt type " + foundBlockID);
 
 				if (MissionList[missionIdx].interruptRows.TryGetValue(foundBlockID, out interruptMissionCriteria))
@@ -802,9 +802,9 @@ public class MissionValidator {
 				// any entry left false afterwards is a handler the mission does not ask for.
 				foreach (BlockID interruptID in MissionList[missionIdx].interruptRows.Keys)
 				{
-					if(interrupsFoundMissingRows.ContainsKey(interruptID))
+					if(interruptsFound.ContainsKey(interruptID))
                     {
-						interrupsFoundMissingRows[interruptID] = true;
+						interruptsFound[interruptID] = true;
                     }
 					else
 					{
@@ -825,9 +825,9 @@ public class MissionValidator {
 			// any interrupt the player placed that the mission doesn't ask for is extraneous
 			if (failureMode == MissionFailureModes.SUCCESS_NO_ERROR_FOUND)
 			{
-                foreach (BlockID interruptBlock in interrupsFoundMissingRows.Keys)
+                foreach (BlockID interruptBlock in interruptsFound.Keys)
 				{
-					if (!interrupsFoundMissingRows[interruptBlock])
+					if (!interruptsFound[interruptBlock])
 					{
 						failureMode = MissionFailureModes.EXTRANEOUS_BLOCKS_USED;
 						failureBlock = interruptBlock;

@@ -348,7 +348,7 @@ public class MissionsInstructionsWindowController : MonoBehaviour
 		bool isWidescreen		= GameManager.Instance.GetAspectRatio() > Constants.WIDESCREEN;
 		string prefixForLayout	= isWidescreen ? "Widescreen/" : string.Empty;
 
-		bool nativeText			= false;
+		bool isLongTranslation			= false;
 		
 // Instantiate instructions (both icon strings and caption text)
 		
@@ -365,7 +365,7 @@ public class MissionsInstructionsWindowController : MonoBehaviour
 		// One long translation is identified by its text and gets a smaller font to keep it from overflowing
 		if(!isWidescreen && missionInstructionText.ToLower().Contains("(contemporaneamente)"))
 		{
-			nativeText = true;
+			isLongTranslation = true;
 		}
 		
 		for(int rowOfInstructionsCreated = 0; rowOfInstructionsCreated < missionInstructionLines.Length; rowOfInstructionsCreated++)
@@ -436,9 +436,9 @@ public class MissionsInstructionsWindowController : MonoBehaviour
 					rowOfInstructionTransform.GetChild(0).gameObject.SetActive(true);
 					rowOfInstructionTransform.GetChild(0).gameObject.name = currentIconID.Substring(0, 4) + "Block";
 					//set the icon similar to above getting it from the missions block info
-					Image setWhenBlockImage = rowOfInstructionTransform.GetChild(0).GetChild(0).GetComponent<Image>();
-					setWhenBlockImage.sprite = Resources.Load<Sprite>("CodeBlocks/"+iconsBlockProperties.iconImageName);
-					setWhenBlockImage.SetNativeSize();
+					Image whenBlockImage = rowOfInstructionTransform.GetChild(0).GetChild(0).GetComponent<Image>();
+					whenBlockImage.sprite = Resources.Load<Sprite>("CodeBlocks/"+iconsBlockProperties.iconImageName);
+					whenBlockImage.SetNativeSize();
 					//hide the text so it is not shown when a new icon name is entered
 					rowOfInstructionTransform.GetChild(0).GetChild(0).GetChild(0).gameObject.SetActive(false);
 
@@ -543,7 +543,7 @@ public class MissionsInstructionsWindowController : MonoBehaviour
 		// Populate text
 
 			// We lower font size for the long translation, to prevent text from overflowing
-			if(nativeText)
+			if(isLongTranslation)
 			{
 				// Lowers the font size by one point for this row only.
 				gameObjectRowOfInstructions.transform.GetChild(2).transform.GetChild(0).GetComponent<TextMeshProUGUI>().fontSize--;

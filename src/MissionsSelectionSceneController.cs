@@ -45,13 +45,13 @@ public class MissionsSelectionSceneController : MonoBehaviour {
     void CreatePanelOfButtons() {
         int i;
         for (i = 1; i <= Constants.NUM_MISSIONS; i++) {
-            GameObject newWindow = (GameObject)Instantiate(buttonPrefab);
-            newWindow.transform.SetParent(buttonParent.transform);
+            GameObject newButton = (GameObject)Instantiate(buttonPrefab);
+            newButton.transform.SetParent(buttonParent.transform);
             // Scale is reset to 1 after parenting so the button keeps its size under a scaled
             // parent.
-            newWindow.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
-            newWindow.name = i.ToString();
-            SetProperMissionGraphic(newWindow, i);
+            newButton.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
+            newButton.name = i.ToString();
+            SetProperMissionGraphic(newButton, i);
        }
     }
 
@@ -71,9 +71,9 @@ public class MissionsSelectionSceneController : MonoBehaviour {
             if (isTrophyMission) {
                 button.GetComponent<Image>().sprite = Resources.Load<Sprite>("Missions/MissionsMenu_TrophyYellowBTN");
                 // ColorBlock is a struct, so it is copied, changed and assigned back.
-                ColorBlock cb1 = button.GetComponent<Button>().colors;
-                cb1.pressedColor = Constants.YELLOW_BUTTON_PRESSED_COLOR;
-                button.GetComponent<Button>().colors = cb1;
+                ColorBlock cb = button.GetComponent<Button>().colors;
+                cb.pressedColor = Constants.YELLOW_BUTTON_PRESSED_COLOR;
+                button.GetComponent<Button>().colors = cb;
             }
             else {
                 button.GetComponent<Image>().sprite = Resources.Load<Sprite>("Missions/MissionsMenu_TrophyBTN");
@@ -83,9 +83,9 @@ public class MissionsSelectionSceneController : MonoBehaviour {
             button.GetComponent<Button>().interactable = true;
             if (isTrophyMission) {
                 button.GetComponent<Image>().sprite = Resources.Load<Sprite>("Missions/MissionsMenu_UnlockedYellowBTN");
-                ColorBlock cb1 = button.GetComponent<Button>().colors;
-                cb1.pressedColor = Constants.YELLOW_BUTTON_PRESSED_COLOR;
-                button.GetComponent<Button>().colors = cb1;
+                ColorBlock cb = button.GetComponent<Button>().colors;
+                cb.pressedColor = Constants.YELLOW_BUTTON_PRESSED_COLOR;
+                button.GetComponent<Button>().colors = cb;
             }
             else {
                 button.GetComponent<Image>().sprite = Resources.Load<Sprite>("Missions/MissionsMenu_UnlockedBTN");
@@ -95,9 +95,9 @@ public class MissionsSelectionSceneController : MonoBehaviour {
             button.GetComponent<Button>().interactable = false;
             if (isTrophyMission) {
                 button.GetComponent<Image>().sprite = Resources.Load<Sprite>("Missions/MissionsMenu_LockedYellowBTN");
-                ColorBlock cb1 = button.GetComponent<Button>().colors;
-                cb1.pressedColor = Constants.YELLOW_BUTTON_PRESSED_COLOR;
-                button.GetComponent<Button>().colors = cb1;
+                ColorBlock cb = button.GetComponent<Button>().colors;
+                cb.pressedColor = Constants.YELLOW_BUTTON_PRESSED_COLOR;
+                button.GetComponent<Button>().colors = cb;
             }
             else {
                 button.GetComponent<Image>().sprite = Resources.Load<Sprite>("Missions/MissionsMenu_LockedBTN");

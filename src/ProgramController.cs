@@ -372,8 +372,8 @@ public class ProgramController : MonoBehaviour
             // Adding the item-to-target offset to the content's position moves the item onto the
             // target. Converting into the content parent's space gives a value that can be
             // assigned as anchoredPosition.
-            Vector3 targetAnchorWorldPosition = content.parent.InverseTransformPoint(content.position + currentAnchorPositionRelativeToTarget);
-            this.targetPosition = targetAnchorWorldPosition;
+            Vector3 targetContentPosition = content.parent.InverseTransformPoint(content.position + currentAnchorPositionRelativeToTarget);
+            this.targetPosition = targetContentPosition;
             Debug.Log("targetPosition : " + targetPosition);
 
             StartCoroutine("ScrollTo");
@@ -888,8 +888,8 @@ public class ProgramController : MonoBehaviour
 
     public void DeleteSavedProgram(GameObject program)
     {
-        SavedProgramMenuItem programController = program.GetComponent<SavedProgramMenuItem>();
-        programController.DeleteProgram();
+        SavedProgramMenuItem menuItem = program.GetComponent<SavedProgramMenuItem>();
+        menuItem.DeleteProgram();
     }
 
     /////////////////////////////////////////////////////////////
@@ -983,8 +983,8 @@ public class ProgramController : MonoBehaviour
                     else
                     {
 
-                        GameObject r1 = LoadNewRow("Row", content.gameObject, i);
-                        LoadRowBlocks(row, r1);
+                        GameObject r = LoadNewRow("Row", content.gameObject, i);
+                        LoadRowBlocks(row, r);
                     }
                     break;
             }
