@@ -612,10 +612,10 @@ public class BLEManager : MonoSingleton<BLEManager>
         }
 
         byte[] data = new byte[3];
-        short x = (short)playlistIndex;
+        short playlistId = (short)playlistIndex;
         data[0] = (byte) BLECodes.App2ToyOpcodes.PLAY_AUDIO_SEQUENCE;
-        data[1] = (byte) (x & 0xff);
-        data[2] = (byte) ((x >> 8) & 0xff);
+        data[1] = (byte) (playlistId & 0xff);
+        data[2] = (byte) ((playlistId >> 8) & 0xff);
         
         return SendData2Toy(data);
     }

@@ -52,17 +52,17 @@ public class CodeBreakingNumber : MonoBehaviour {
 
 	public void SetSelectedNumber()
 	{
-		string	name;
+		string	digitSlotName;
 		int		digit, number;
 		
 		// Find the number of this btn, which is the number it displays
 		number = int.Parse(this.gameObject.name);
 		
 		// Determine the guess digit
-		name  = this.gameObject.transform.parent.gameObject.transform.parent.name;
+		digitSlotName  = this.gameObject.transform.parent.gameObject.transform.parent.name;
 		// Reads the single character after "Digit", so only digit slots 0 to 9 parse; "Digit2"
 		// yields 2.
-		digit = int.Parse( name.Substring("Digit".Length, 1) );
+		digit = int.Parse( digitSlotName.Substring("Digit".Length, 1) );
 		
 		// Set the selected number and guessed digit
 		sceneController.GetComponent<CodeBreakingSceneController>().SetGuessedCode(digit, number);

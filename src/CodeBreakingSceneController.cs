@@ -591,14 +591,14 @@ public class CodeBreakingSceneController : MonoBehaviour
             arr[index] = index;
         }
 
-        for (int num = 0; num < arr.Length; num++)
+        for (int i = 0; i < arr.Length; i++)
         {
-            int tmp = arr[num];
+            int tmp = arr[i];
             // Random.Range with int arguments excludes the upper bound, so randomIndex runs from
-            // num to arr.Length - 1.
-            int randomIndex = Random.Range(num, arr.Length);
+            // i to arr.Length - 1.
+            int randomIndex = Random.Range(i, arr.Length);
 
-            arr[num] = arr[randomIndex];
+            arr[i] = arr[randomIndex];
             arr[randomIndex] = tmp;
         }
 
@@ -810,7 +810,7 @@ public class CodeBreakingSceneController : MonoBehaviour
     /// </summary>
     private void UpdateDigitMenu(int position)
     {
-        bool isDigitInAGuessSpot = true;
+        bool isDigitFree = true;
 
         digitMenu[position].SetActive(true);
         GameObject[] digitOptions = new GameObject[numInputOptions];
@@ -821,17 +821,17 @@ public class CodeBreakingSceneController : MonoBehaviour
             digitOptions[i] = digitMenu[position].transform.GetChild(0).transform.GetChild(i + 1).gameObject;
             digitOptions[i].transform.GetChild(0).GetComponent<TextMeshProUGUI>().color = Constants.BLUE_HIGHLIGHT;
 
-            isDigitInAGuessSpot = true;
+            isDigitFree = true;
             for (int k = 0; k < NUM_CODE_DIGITS; k++)
             {
                 if (guessedCode[k] == i) //Flag has same value as a slots
                 {
-                    isDigitInAGuessSpot = false;
+                    isDigitFree = false;
                     break;
                 }
             }
 
-            if (isDigitInAGuessSpot == false)
+            if (isDigitFree == false)
             {
                 digitOptions[i].transform.GetChild(0).GetComponent<TextMeshProUGUI>().color = Color.grey;
             }

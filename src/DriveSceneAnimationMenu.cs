@@ -31,15 +31,15 @@ public class DriveSceneAnimationMenu : MonoBehaviour {
 	/// </summary>
 	void repositionOnSquareScreens ()
 	{
-		float verticalShift = 65f;
+		float squareScreenShift = 65f;
 		float aspectRatio = (float)Screen.width / (float)Screen.height;
 		
-		var fullScreenTint = gameObject.GetComponent<RectTransform> ().localPosition;
+		var position = gameObject.GetComponent<RectTransform> ().localPosition;
 		float diff = (aspectRatio - 1.7786666f);
-		float horizontalShift = (verticalShift * diff / -0.44533324f);
+		float horizontalShift = (squareScreenShift * diff / -0.44533324f);
 		float toPosition = (gameObject.GetComponent<RectTransform> ().localPosition.x - horizontalShift);
-		gameObject.GetComponent<RectTransform> ().localPosition = new Vector3 (toPosition, fullScreenTint.y, fullScreenTint.z);
+		gameObject.GetComponent<RectTransform> ().localPosition = new Vector3 (toPosition, position.y, position.z);
 		// The menu graphic is given the same position as this object.
-		menuGraphic.GetComponent<RectTransform> ().localPosition = new Vector3 (toPosition, fullScreenTint.y, fullScreenTint.z);
+		menuGraphic.GetComponent<RectTransform> ().localPosition = new Vector3 (toPosition, position.y, position.z);
 	}
 }

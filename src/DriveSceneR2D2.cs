@@ -26,15 +26,15 @@ public class DriveSceneR2D2 : MonoBehaviour {
 	/// </summary>
 	void repositionOnSquareScreens ()
 	{
-		float verticalShift = 29f;
+		float squareScreenShift = 29f;
 		float aspectRatio = (float)Screen.width / (float)Screen.height;
 		
-		var r2d2 = gameObject.transform.localPosition;
+		var position = gameObject.transform.localPosition;
 		float diff = (aspectRatio - 1.7786666f);
-		float horizontalShift = (verticalShift * diff / -0.44533324f);
+		float horizontalShift = (squareScreenShift * diff / -0.44533324f);
 		// This adds the shift where the animation menu subtracts it, so the two spread apart on
 		// narrower screens.
 		float toPosition = (gameObject.transform.localPosition.x + horizontalShift);
-		gameObject.transform.localPosition = new Vector3 (toPosition, r2d2.y, r2d2.z);
+		gameObject.transform.localPosition = new Vector3 (toPosition, position.y, position.z);
 	}
 }

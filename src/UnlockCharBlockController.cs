@@ -50,8 +50,8 @@ public class UnlockCharBlockController : BlockController {
 
                         BLECodes.HLSequence[] hlSequenceList;
                         if (blockPlaylistDict.TryGetValue(blockID, out hlSequenceList)) {
-                            BLECodes.HLSequence randomChannel = BLECodes.GetRandomSequenceFromList(hlSequenceList);
-                            sequenceManager.StartSequence(randomChannel);
+                            BLECodes.HLSequence randomSequence = BLECodes.GetRandomSequenceFromList(hlSequenceList);
+                            sequenceManager.StartSequence(randomSequence);
                             subState = SubState.Wait;
                         } else {
                             Debug.Log("Error: BlockID " + blockID + " not found in the dictionary");
