@@ -162,9 +162,9 @@ public class GameManager : MonoSingleton<GameManager> {
 	{
 		// This array is discarded; the stored array replaces it, so its length decides the valid
 		// range of game.
-		bool[] minigameStata = new bool[Constants.NUM_MINIGAMES + 1];
-		minigameStata = PlayerPrefsX.GetBoolArray (PP_MinigamesCompleted);
-		return minigameStata [game];
+		bool[] minigameStatus = new bool[Constants.NUM_MINIGAMES + 1];
+		minigameStatus = PlayerPrefsX.GetBoolArray (PP_MinigamesCompleted);
+		return minigameStatus [game];
 	}
 
 	public bool IsExpressionFirstPressed (int expression)
@@ -1430,12 +1430,12 @@ public class GameManager : MonoSingleton<GameManager> {
   {
     float pixW = Screen.width;
     float pixH = Screen.height;
-    // The diagonal length in pixels, despite the name. Example: 2048 x 1536 gives 2560.
-    float pixDistSqrd = Mathf.Sqrt((pixW*pixW) + (pixH*pixH));
+    // The diagonal length in pixels. Example: 2048 x 1536 gives 2560.
+    float pixDist = Mathf.Sqrt((pixW*pixW) + (pixH*pixH));
     
     // Screen.dpi is DPI (dot-per-inch)
     // diagonal size in inches = [pixDist] / [pixDPI]
-    float size = pixDistSqrd / Screen.dpi;
+    float size = pixDist / Screen.dpi;
     
     return size;
   }

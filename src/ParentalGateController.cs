@@ -356,9 +356,9 @@ public class ParentalGateController : MonoBehaviour
 		float offset = 50f;
 		// Always builds 31 buttons; DisableInvalidDates later hides the ones past the month's
 		// length.
-		int daysInMonth = 31;
+		int maxDaysInMonth = 31;
 
-		for (int i = 1; i <= daysInMonth; i  ++) {
+		for (int i = 1; i <= maxDaysInMonth; i  ++) {
 			GameObject individualButton = Instantiate (dateDropDownPrefab) as GameObject;
 			individualButton.transform.SetParent (datePanel.transform);
 			individualButton.GetComponent <RectTransform> ().localScale = new Vector3 (1, 1, 1);
@@ -370,7 +370,7 @@ public class ParentalGateController : MonoBehaviour
 			individualButton.SetActive (true);
 		}
 		// Height covers all 31 rows: 50 * 31 = 1550.
-		Vector2 newSize = new Vector2 (datePanel.GetComponent <RectTransform> ().sizeDelta.x, offset * daysInMonth);
+		Vector2 newSize = new Vector2 (datePanel.GetComponent <RectTransform> ().sizeDelta.x, offset * maxDaysInMonth);
 		datePanel.GetComponent <RectTransform> ().sizeDelta = newSize;
 		datePanel.GetComponent <RectTransform> ().localPosition = new Vector3 (datePanel.GetComponent <RectTransform> ().localPosition.x, 0, datePanel.GetComponent <RectTransform> ().localPosition.z);
 
