@@ -59,14 +59,13 @@ public class AnchorsController : MonoBehaviour {
         buttonSpacing = blocksScrollview.GetComponentInChildren<VerticalLayoutGroup>().spacing;
 
         anchors[0].StartPosition = Vector2.zero;
-        // Each offset is block rows times 98 plus one spacing per row: 1078 = 11 * 98, 2156 = 22 *
-        // 98, 2842 = 29 * 98, 3528 = 36 * 98, 4900 = 50 * 98.
-        anchors[1].StartPosition = new Vector2(0, 1078 + 11 * buttonSpacing);
-        anchors[2].StartPosition = new Vector2(0, 2156 + 22 * buttonSpacing);
-        anchors[3].StartPosition = new Vector2(0, 2842 + 29 * buttonSpacing);
+        // Each offset is block rows times the block height plus one spacing per row.
+        anchors[1].StartPosition = new Vector2(0, 11 * BLOCK_HEIGHT + 11 * buttonSpacing);
+        anchors[2].StartPosition = new Vector2(0, 22 * BLOCK_HEIGHT + 22 * buttonSpacing);
+        anchors[3].StartPosition = new Vector2(0, 29 * BLOCK_HEIGHT + 29 * buttonSpacing);
         if (!GameManager.Instance.isMissionMode) {
-            anchors[4].StartPosition = new Vector2(0, 3528 + 36 * buttonSpacing);
-            anchors[5].StartPosition = new Vector2(0, 4900 + 50 * buttonSpacing);
+            anchors[4].StartPosition = new Vector2(0, 36 * BLOCK_HEIGHT + 36 * buttonSpacing);
+            anchors[5].StartPosition = new Vector2(0, 50 * BLOCK_HEIGHT + 50 * buttonSpacing);
         }
 
         SetButtonImage(anchors[0]);
