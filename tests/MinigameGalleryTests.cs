@@ -1,4 +1,4 @@
-// Jobs G1-G3: the code-breaking minigame, the star map and both gallery controllers, each built
+// The code-breaking minigame, the star map and both gallery controllers, each built
 // as its scene holds it and driven through the handlers its buttons call.
 using System;
 using System.Collections.Generic;
